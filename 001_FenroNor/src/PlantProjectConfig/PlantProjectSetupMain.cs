@@ -1,0 +1,22 @@
+using log4net;
+using System.Windows.Forms;
+using FenroNor.PlantToolLogger;
+using FenroNor.PlantProjectConfig.Utilities;
+using FenroNor.PlantToolResources.Resources.PnpIds;
+using FenroNor.PlantProjectConfig.Interfaces;
+using FenroNor.PlantProjectConfig.Data;
+using FenroNor.PlantToolResources;
+
+namespace FenroNor.PlantProjectConfig
+{
+    public class PlantProjectSetupMain
+    {
+        #region apis
+        /// <summary>
+        /// This is one static value shared by all callers, and it stays null until assigned.
+        /// </summary>
+        public static ICategorySettings CurrentCategoriesConfiguration { get; set; }
+
+        #endregion
+    }
+}
