@@ -7,6 +7,7 @@
 // RemoveTableAttribute, GetColumnAttributeNames, RemoveColumnAttribute, RowCount, GetColumnValues;
 // PnPTables.Add, Remove; PnPColumns.Remove; PnPColumn.Type, Length.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
@@ -45,7 +46,7 @@ namespace Autodesk.ProcessPower.DataObjects
 	/// <summary>
 	/// The tables of a database, one per class, keyed by class name.
 	/// </summary>
-	public class PnPTables
+	public class PnPTables : IEnumerable<PnPTable>
 	{
 		private readonly PnPDatabase _database;
 
@@ -67,6 +68,8 @@ namespace Autodesk.ProcessPower.DataObjects
 		}
 
 		public IEnumerator<PnPTable> GetEnumerator() => _database.Root.Elements("Table").Select(e => new PnPTable(_database, e)).GetEnumerator();
+
+		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
 		/// <summary>
 		/// Store access: adds an empty table derived from baseTableName (null for a root table).
@@ -191,7 +194,12 @@ namespace Autodesk.ProcessPower.DataObjects
 		/// <summary>
 		/// Store access: the names of the attributes this table itself gives the column.
 		/// </summary>
-		public StringCollection GetColumnAttributeNames(string columnName) => Names(FindColumn(columnName));
+		public StringCollection GetColumnAttributeNames(string columnName)
+		{
+			StringCollection names = new StringCollection();
+			names.AddRange(Names(FindColumn(columnName)).Cast<string>().Select(n => n.ToUpperInvariant()).ToArray());
+			return names;
+		}
 
 		/// <summary>
 		/// Store access: drops this table's own value, so the base table's value shows again.
@@ -256,7 +264,7 @@ namespace Autodesk.ProcessPower.DataObjects
 	/// <summary>
 	/// The columns of a table: its own, or all it has with those of its base tables (base first).
 	/// </summary>
-	public class PnPColumns
+	public class PnPColumns : IEnumerable<PnPColumn>
 	{
 		private readonly PnPTable _table;
 		private readonly bool _all;
@@ -272,6 +280,8 @@ namespace Autodesk.ProcessPower.DataObjects
 		public bool Contains(string name) => this[name] != null;
 
 		public IEnumerator<PnPColumn> GetEnumerator() => Definitions().GetEnumerator();
+
+		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
 		public void Add(PnPColumn column)
 		{
