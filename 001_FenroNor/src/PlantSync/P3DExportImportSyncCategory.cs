@@ -28,7 +28,7 @@ namespace FenroNor.PlantSync
 
         public override string DisplayName
         {
-            get { return Resources.PlantToolsResources.ExportImportSettingsText; }
+            get { return PlantToolResources.Resources.PlantToolsResources.ExportImportSettingsText; }
         }
 
 
@@ -63,7 +63,7 @@ namespace FenroNor.PlantSync
                 m_tgtFolder = tgtProject.ImportExportSettingsDirectory;
             }
 
-            SyncItem reportProjectLeftOverlapItem = new SyncItem(Resources.PlantToolsResources.ExportImportSettingsText);
+            SyncItem reportProjectLeftOverlapItem = new SyncItem(PlantToolResources.Resources.PlantToolsResources.ExportImportSettingsText);
             m_items.Add(reportProjectLeftOverlapItem);
 
             // Holds the names of maps that already have a Modified or Deleted field. Other target
@@ -87,7 +87,7 @@ namespace FenroNor.PlantSync
                         string srcFullFileName = m_prjSyncer.SourceProject.GetP3DImportExportMapFullFileName(map.Name);
                         string tgtFullFileName = m_prjSyncer.TargetProject.GetP3DImportExportMapFullFileName(map.Name);
                         ImportExportTag tag = new ImportExportTag(map.Name, srcFullFileName, tgtFullFileName);
-                        reportProjectLeftOverlapItem.AddModifiedField(Resources.PlantToolsResources.ExportImportSettingsText,
+                        reportProjectLeftOverlapItem.AddModifiedField(PlantToolResources.Resources.PlantToolsResources.ExportImportSettingsText,
                                             map.Name, map.Name, tag);
                         processedItems.Add(map.Name, null);
                     }
@@ -98,7 +98,7 @@ namespace FenroNor.PlantSync
                     {
                         string tgtFullFileName = m_prjSyncer.TargetProject.GetP3DImportExportMapFullFileName(map.Name);
                         ImportExportTag tag = new ImportExportTag(map.Name, null, tgtFullFileName);
-                        reportProjectLeftOverlapItem.AddDeletedField(Resources.PlantToolsResources.ExportImportSettingsText,
+                        reportProjectLeftOverlapItem.AddDeletedField(PlantToolResources.Resources.PlantToolsResources.ExportImportSettingsText,
                                                                     map.Name, tag);
                         processedItems.Add(map.Name, null);
                     }
@@ -106,7 +106,7 @@ namespace FenroNor.PlantSync
 
                 if (!processedItems.ContainsKey(map.Name))
                 {
-                    reportProjectLeftOverlapItem.AddNotModifiedField(Resources.PlantToolsResources.ExportImportSettingsText,
+                    reportProjectLeftOverlapItem.AddNotModifiedField(PlantToolResources.Resources.PlantToolsResources.ExportImportSettingsText,
                                                                      map.Name);
                 }
             }
@@ -128,7 +128,7 @@ namespace FenroNor.PlantSync
                         {
                             string tgtFullFileName = Path.Combine(m_tgtFolder, map.XmlFileName);
                             ImportExportTag tag = new ImportExportTag(map.Name, fullFileName, tgtFullFileName);
-                            reportProjectLeftOverlapItem.AddNewField(Resources.PlantToolsResources.ExportImportSettingsText, map.Name, tag);
+                            reportProjectLeftOverlapItem.AddNewField(PlantToolResources.Resources.PlantToolsResources.ExportImportSettingsText, map.Name, tag);
                         }
                     }
                 }
@@ -178,7 +178,7 @@ namespace FenroNor.PlantSync
                             catch (System.Exception e)
                             {
                                 throw new PlantSyncException(
-                                                            String.Format(Resources.PlantToolsResources.SyncEx_CannotCopySourceToTarget,
+                                                            String.Format(PlantToolResources.Resources.PlantToolsResources.SyncEx_CannotCopySourceToTarget,
                                                             tag.SourcePath, tag.TargetPath), e);
                             }
                         }
@@ -206,7 +206,7 @@ namespace FenroNor.PlantSync
                             }
                             catch (System.Exception e)
                             {
-                                throw new PlantSyncException(string.Format(Resources.PlantToolsResources.SyncEx_CannotCopySourceToTarget,
+                                throw new PlantSyncException(string.Format(PlantToolResources.Resources.PlantToolsResources.SyncEx_CannotCopySourceToTarget,
                                                                             tag.SourcePath, tag.TargetPath), e);
                             }
                         }
@@ -219,7 +219,7 @@ namespace FenroNor.PlantSync
                         Boolean res = tgtProject.ImportExportMaps.Remove(tag.ImpExpName);
                         if (!res)
                         {
-                            throw new PlantSyncException(string.Format(Resources.PlantToolsResources.SyncEx_CannotDeleteImportExpFile,
+                            throw new PlantSyncException(string.Format(PlantToolResources.Resources.PlantToolsResources.SyncEx_CannotDeleteImportExpFile,
                                                                            tag.ImpExpName));
                         }
                         break;

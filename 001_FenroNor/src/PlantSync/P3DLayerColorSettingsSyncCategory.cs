@@ -25,7 +25,7 @@ namespace FenroNor.PlantSync
 
         public override string DisplayName
         {
-            get { return Resources.PlantToolsResources.LayerAndColorSettingsText; }
+            get { return PlantToolResources.Resources.PlantToolsResources.LayerAndColorSettingsText; }
         }
 
         public override bool IsHierarchical
@@ -36,8 +36,8 @@ namespace FenroNor.PlantSync
         protected override void PresyncInternal()
         {
             P3dLayerandColorSettingsSyncInfo sInfo = m_syncInfo as P3dLayerandColorSettingsSyncInfo;
-            string msg = string.Format(Resources.PlantToolsResources.LayerAndColorSettingsText,
-                                       Resources.PlantToolsResources.LayerAndColorSettingsText);
+            string msg = string.Format(PlantToolResources.Resources.PlantToolsResources.LayerAndColorSettingsText,
+                                       PlantToolResources.Resources.PlantToolsResources.LayerAndColorSettingsText);
             RaiseStatusEvent(this, msg, true);
 
             P3dLayerandColorSettingsSyncInfo _syncInfo = m_syncInfo as P3dLayerandColorSettingsSyncInfo;
@@ -47,12 +47,12 @@ namespace FenroNor.PlantSync
             PipingProject srcProject = (PipingProject)sourceProject.P3DProjectPart;
             PipingProject tgtProject = (PipingProject)targetProject.P3DProjectPart;
 
-            SyncItem layerAndColorItem = new SyncItem(Resources.PlantToolsResources.LayerAndColorSettingsText);
+            SyncItem layerAndColorItem = new SyncItem(PlantToolResources.Resources.PlantToolsResources.LayerAndColorSettingsText);
             
             m_items.Add(layerAndColorItem);
             if (sInfo.General.Synchronize)
             {
-                SyncItem settingsItem = new SyncItem(Resources.PlantToolsResources.GeneralText);
+                SyncItem settingsItem = new SyncItem(PlantToolResources.Resources.PlantToolsResources.GeneralText);
                 if (sInfo.General.LayerAndColor)
                 {
                     Boolean srcLayerAndColor = false;
@@ -68,7 +68,7 @@ namespace FenroNor.PlantSync
                     }
                     // The field's Tag holds the target's current flag, and SynchronizeInternal
                     // passes that to SetAutomateLayerAndColor.
-                    settingsItem.AddField(Resources.PlantToolsResources.LayerAndColorAssignText,
+                    settingsItem.AddField(PlantToolResources.Resources.PlantToolsResources.LayerAndColorAssignText,
                                           srcLayerAndColor.ToString(), tgtLayerAndColor.ToString(), status, tgtLayerAndColor);
                 }
                 if (sInfo.General.CurrentSchemes)
@@ -87,7 +87,7 @@ namespace FenroNor.PlantSync
                         status = SyncStatus.Modified;
                     }
 
-                    settingsItem.AddField(Resources.PlantToolsResources.CurrentAutomationSchemeText,
+                    settingsItem.AddField(PlantToolResources.Resources.PlantToolsResources.CurrentAutomationSchemeText,
                                           tgtCurScheme, srcCurScheme, status);
                 }
                 layerAndColorItem.AddChild(settingsItem);
@@ -97,7 +97,7 @@ namespace FenroNor.PlantSync
                 StringCollection srcAllSchemes = srcProject.GetAllSchemes();
                 StringCollection tgtAllSchemes = tgtProject.GetAllSchemes();
 
-                SyncItem schemesItem = new SyncItem(Resources.PlantToolsResources.SchemesText);
+                SyncItem schemesItem = new SyncItem(PlantToolResources.Resources.PlantToolsResources.SchemesText);
                 layerAndColorItem.AddChild(schemesItem);
 
                 foreach (String scheme in tgtAllSchemes)
@@ -126,7 +126,7 @@ namespace FenroNor.PlantSync
                             srcProject.GetColorSettings(scheme, ref settings);
                             
                             SchemeInfo info = new SchemeInfo(scheme, colorBy, layerBy, pipeSupLayerTemplate, settings);
-                            schemesItem.AddModifiedField(Resources.PlantToolsResources.SchemesText,
+                            schemesItem.AddModifiedField(PlantToolResources.Resources.PlantToolsResources.SchemesText,
                                                          scheme, scheme, info);
                         }
                     }
@@ -134,7 +134,7 @@ namespace FenroNor.PlantSync
                     {
                         if (_syncInfo.Schemes.RemoveItemsNotInSource)
                         {
-                            schemesItem.AddDeletedField(Resources.PlantToolsResources.SchemesText,
+                            schemesItem.AddDeletedField(PlantToolResources.Resources.PlantToolsResources.SchemesText,
                                                         scheme, scheme);
                         }
                     }
@@ -162,7 +162,7 @@ namespace FenroNor.PlantSync
                             srcProject.GetColorSettings(sScheme, ref settings);
                             
                             SchemeInfo info = new SchemeInfo(sScheme, colorBy, layerBy, pipeSupLayerTemplate, settings);
-                            schemesItem.AddNewField(Resources.PlantToolsResources.SchemesText, sScheme, info);
+                            schemesItem.AddNewField(PlantToolResources.Resources.PlantToolsResources.SchemesText, sScheme, info);
                         }
                     }
                 }
@@ -179,7 +179,7 @@ namespace FenroNor.PlantSync
             // strings used in PresyncInternal.
             foreach (SyncItem item in layerAndColorItem.Items)
             {
-                if (item.Name == Resources.PlantToolsResources.GeneralText)
+                if (item.Name == PlantToolResources.Resources.PlantToolsResources.GeneralText)
                 {
                     foreach (SyncItemField field in item.Fields)
                     {
@@ -191,11 +191,11 @@ namespace FenroNor.PlantSync
 
                         if (field.Status == SyncStatus.Modified)
                         {
-                            if (field.Name == Resources.PlantToolsResources.CurrentAutomationSchemeText)
+                            if (field.Name == PlantToolResources.Resources.PlantToolsResources.CurrentAutomationSchemeText)
                             {
                                 tgtProject.SetCurrentAutomationScheme(field.NewValue);
                             }
-                            if (field.Name == Resources.PlantToolsResources.LayerAndColorAssignText)
+                            if (field.Name == PlantToolResources.Resources.PlantToolsResources.LayerAndColorAssignText)
                             {
                                 bool refreshNeeded = (bool)field.Tag;
                                 tgtProject.SetAutomateLayerAndColor(refreshNeeded);
@@ -203,7 +203,7 @@ namespace FenroNor.PlantSync
                         }
                     }
                 }
-                else if (item.Name == Resources.PlantToolsResources.SchemesText)
+                else if (item.Name == PlantToolResources.Resources.PlantToolsResources.SchemesText)
                 {
                     foreach (SyncItemField field in item.Fields)
                     {

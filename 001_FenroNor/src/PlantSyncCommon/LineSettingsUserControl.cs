@@ -17,8 +17,8 @@ namespace FenroNor.PlantSyncCommon
         {
             // Removing before adding keeps this instance subscribed at most once to the static
             // language event.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             InitializeComponent();
             Localize();

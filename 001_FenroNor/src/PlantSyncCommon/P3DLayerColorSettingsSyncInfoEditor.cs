@@ -17,8 +17,8 @@ namespace FenroNor.PlantSyncCommon
         {
             // The handler is removed before it is added, so this instance is subscribed at most
             // once to the static language event.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             // Localize writes to controls created by InitializeComponent, so it must run after it.
             InitializeComponent();
