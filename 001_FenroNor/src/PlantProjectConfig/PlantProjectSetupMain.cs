@@ -2,9 +2,7 @@ using log4net;
 using System.Windows.Forms;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantToolResources.Resources.PnpIds;
 using FenroNor.PlantProjectConfig.Interfaces;
-using FenroNor.PlantProjectConfig.Data;
 using FenroNor.PlantToolResources;
 
 namespace FenroNor.PlantProjectConfig

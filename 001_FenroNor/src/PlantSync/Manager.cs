@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.IO;
-using FenroNor.DevExpressUtils;
 using FenroNor.DevExpressUtils.HelpViewer;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;

@@ -6,7 +6,6 @@ using Autodesk.AutoCAD.Runtime;
 
 using log4net;
 
-using FenroNor.PlantProjectSetup.PlantProjectSetup;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsAllModule;
@@ -15,6 +14,7 @@ using FenroNor.PlantSync;
 
 namespace FenroNor.PlantSync
 {
+	using FenroNor.PlantProjectSetup.PlantProjectSetup;
 	public class PelberaPlantSyncCommands
 	{
 		#region --- Private Definitions ---

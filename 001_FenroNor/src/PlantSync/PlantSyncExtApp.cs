@@ -16,8 +16,6 @@ using Autodesk.AutoCAD.Runtime;
 
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PSSettings;
-using FenroNor.PlantServer;
-using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolLogger;
 
 namespace FenroNor.PlantSync

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PelberaPlantConsultP3dSync;
 
 namespace FenroNor.PlantSyncCommon
 {
