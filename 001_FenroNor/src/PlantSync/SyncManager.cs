@@ -89,7 +89,7 @@ namespace FenroNor.PlantSync
             {
                 if (m_srcProject != null)
                 {
-                    return m_srcProject.Name;
+                    return m_srcProject.FilePath;
                 }
                 return string.Empty;
             }

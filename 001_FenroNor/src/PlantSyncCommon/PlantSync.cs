@@ -33,7 +33,7 @@ namespace FenroNor.PlantSyncCommon
         private List<PresyncResultItem> m_children = new List<PresyncResultItem>();
         private readonly string m_displayName;
 
-        public PresyncResultItem(string displayName, SyncCategoryBase syncCategoryBase)
+        public PresyncResultItem(string displayName, SyncCategoryBase syncCategoryBase = null)
         {
             m_displayName = displayName;
             m_syncCategoryBase = syncCategoryBase;

@@ -4,10 +4,11 @@ namespace FenroNor.PlantSyncCommon
 {
     /// <summary>
     /// NothingToSync means no preview item reported a change, so the synchronization itself was not
-    /// run.
+    /// run. NoSync is the start state of a project result before any category reported.
     /// </summary>
     public enum SyncResultType
     {
+        NoSync,
         Success,
         NothingToSync,
         Error
