@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using log4net;

@@ -1,4 +1,3 @@
-using FenroNor.PlantSync.Database;
 using System.IO;
 
 namespace FenroNor.PlantSync

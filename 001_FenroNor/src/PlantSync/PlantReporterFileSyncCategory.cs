@@ -1,10 +1,8 @@
 using FenroNor.PlantReporter.Common;
 using FenroNor.PlantReporter.Common.ControlConfigs;
-using FenroNor.PlantSync.Database;
 using System.IO;
 using FenroNor.PlantReporterPresentation;
 using FenroNor.PlantReporterPresentation.BaseControls;
-using FenroNor.PlantSync.PlantSyncCommon;
 
 namespace FenroNor.PlantSync
 {

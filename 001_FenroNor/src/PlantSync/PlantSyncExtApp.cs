@@ -11,7 +11,6 @@ using log4net;
 using log4net.Repository;
 
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Runtime;
 
 using FenroNor.PlantProjectConfig.Configs;

@@ -1,5 +1,6 @@
-using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace FenroNor.PlantToolResources
 {
@@ -29,29 +30,29 @@ namespace FenroNor.PlantToolResources
 	/// </summary>
 	public static class LanguageHelper
 	{
+		private static readonly Dictionary<string, Language> _languages = new Dictionary<string, Language>
+		{
+			{ "en", Language.English }, { "de", Language.German }, { "fr", Language.French }, { "it", Language.Italian },
+			{ "es", Language.Spanish }, { "ja", Language.Japanese }, { "zh", Language.Chinese }, { "ko", Language.Korean },
+			{ "ru", Language.Russian }, { "pt", Language.Portuguese }, { "cs", Language.Czech }, { "pl", Language.Polish },
+			{ "hu", Language.Hungarian }
+		};
+
 		/// <summary>
 		/// The language of the primary language part of an LCID (0x409 and 0x809 are both English);
 		/// Undefined when no tool language fits. An invalid LCID throws.
 		/// </summary>
 		public static Language GetLanguage(int lcid)
 		{
-			switch (new CultureInfo(lcid).TwoLetterISOLanguageName)
-			{
-				case "en": return Language.English;
-				case "de": return Language.German;
-				case "fr": return Language.French;
-				case "it": return Language.Italian;
-				case "es": return Language.Spanish;
-				case "ja": return Language.Japanese;
-				case "zh": return Language.Chinese;
-				case "ko": return Language.Korean;
-				case "ru": return Language.Russian;
-				case "pt": return Language.Portuguese;
-				case "cs": return Language.Czech;
-				case "pl": return Language.Polish;
-				case "hu": return Language.Hungarian;
-				default: return Language.Undefined;
-			}
+			return _languages.TryGetValue(new CultureInfo(lcid).TwoLetterISOLanguageName, out Language language) ? language : Language.Undefined;
+		}
+
+		/// <summary>
+		/// The neutral culture of a language; the invariant culture for Undefined.
+		/// </summary>
+		internal static CultureInfo GetCulture(Language language)
+		{
+			return _languages.Where(l => l.Value == language).Select(l => new CultureInfo(l.Key)).FirstOrDefault() ?? CultureInfo.InvariantCulture;
 		}
 	}
 }
