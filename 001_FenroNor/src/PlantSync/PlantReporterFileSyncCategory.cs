@@ -1,6 +1,4 @@
-using FenroNor.PlantSync.Database;
 using System.IO;
-using FenroNor.PlantSync.PlantSyncCommon;
 
 namespace FenroNor.PlantSync
 {
