@@ -2,7 +2,6 @@ using System;
 using DevExpress.XtraReports.UI;
 using System.IO;
 using DevExpress.XtraReports.Parameters;
-using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolLogger;
 using log4net;
