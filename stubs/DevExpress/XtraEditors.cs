@@ -2,6 +2,7 @@
 // uses), built on the WinForms controls they stand for: only the members SettingsForm uses.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 using DevExpress.LookAndFeel;
@@ -67,6 +68,16 @@ namespace DevExpress.XtraEditors
 				Controls.Add(value);
 				value.BringToFront();
 			}
+		}
+
+		/// <summary>
+		/// One text line high; as wide as its text with room for a check glyph or text margin and
+		/// for each button (its current size does not count, so a docked edit does not grow).
+		/// </summary>
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			Size text = TextRenderer.MeasureText(Text ?? "", Inner.Font);
+			return new Size(text.Width + 24 * Controls.Count, Math.Max(text.Height, Inner.Font.Height) + 8);
 		}
 
 		protected virtual void OnPropertiesInitialized()
@@ -180,8 +191,20 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
+	/// <summary>A group box; its preferred size is that of its contents (not their current size) with its caption and padding.</summary>
 	public class GroupControl : GroupBox, ISupportInitialize
 	{
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			Size size = Size.Empty;
+			foreach (Control control in Controls)
+			{
+				Size preferred = control.GetPreferredSize(proposedSize) + control.Margin.Size;
+				size = new Size(Math.Max(size.Width, preferred.Width), Math.Max(size.Height, preferred.Height));
+			}
+			return size + Size - DisplayRectangle.Size;
+		}
+
 		void ISupportInitialize.BeginInit() { }
 		void ISupportInitialize.EndInit() { }
 	}
