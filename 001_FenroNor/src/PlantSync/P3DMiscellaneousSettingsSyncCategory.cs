@@ -6,7 +6,6 @@ using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.P3dProjectParts;
-using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantSyncCommon;

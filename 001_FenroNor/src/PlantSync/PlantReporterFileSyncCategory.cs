@@ -8,9 +8,7 @@ namespace FenroNor.PlantSync
 
     using log4net;
 
-    using Autodesk.ProcessPower.CAHelper ;
     using Autodesk.ProcessPower.DataLinks;
-    using Autodesk.ProcessPower.PnDataLinks;
     using Autodesk.ProcessPower.ProjectManager;
 
     using FenroNor.PlantSyncCommon;
