@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PelberaPlantConsultP3dSync;
 
 namespace FenroNor.PlantSyncCommon
 {
@@ -33,7 +32,7 @@ namespace FenroNor.PlantSyncCommon
         private List<PresyncResultItem> m_children = new List<PresyncResultItem>();
         private readonly string m_displayName;
 
-        public PresyncResultItem(string displayName, SyncCategoryBase syncCategoryBase)
+        public PresyncResultItem(string displayName, SyncCategoryBase syncCategoryBase = null)
         {
             m_displayName = displayName;
             m_syncCategoryBase = syncCategoryBase;
