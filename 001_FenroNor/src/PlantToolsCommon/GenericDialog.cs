@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using FenroNor.DevExpressUtils.HelpViewer;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using log4net;
@@ -30,6 +31,7 @@ namespace FenroNor.PlantToolsCommon
 
 		public static string OverallTitle { get; set; }
 		public static Icon FormIcon { get; set; }
+		public static HelpViewerBase HelpViewerBase { get; set; }
 
 		#endregion
 
