@@ -1,4 +1,3 @@
-using FenroNor.PlantSync.Database;
 using System.IO;
 
 namespace FenroNor.PlantSync
@@ -8,9 +7,7 @@ namespace FenroNor.PlantSync
 
     using log4net;
 
-    using Autodesk.ProcessPower.CAHelper ;
     using Autodesk.ProcessPower.DataLinks;
-    using Autodesk.ProcessPower.PnDataLinks;
     using Autodesk.ProcessPower.ProjectManager;
 
     using FenroNor.PlantSyncCommon;

@@ -1,10 +1,4 @@
-using FenroNor.PlantReporter.Common;
-using FenroNor.PlantReporter.Common.ControlConfigs;
-using FenroNor.PlantSync.Database;
 using System.IO;
-using FenroNor.PlantReporterPresentation;
-using FenroNor.PlantReporterPresentation.BaseControls;
-using FenroNor.PlantSync.PlantSyncCommon;
 
 namespace FenroNor.PlantSync
 {
@@ -14,9 +8,7 @@ namespace FenroNor.PlantSync
 
     using log4net;
 
-    using Autodesk.ProcessPower.CAHelper ;
     using Autodesk.ProcessPower.DataLinks;
-    using Autodesk.ProcessPower.PnDataLinks;
     using Autodesk.ProcessPower.ProjectManager;
 
     using FenroNor.PlantSyncCommon;

@@ -11,13 +11,10 @@ using log4net;
 using log4net.Repository;
 
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Runtime;
 
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PSSettings;
-using FenroNor.PlantServer;
-using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolLogger;
 
 namespace FenroNor.PlantSync
