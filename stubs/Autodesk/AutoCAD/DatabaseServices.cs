@@ -168,7 +168,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 			new XDocument(root).Save(fileName);
 		}
 
-		public void Dispose() => _objects.Clear();
+		/// <summary>
+		/// Nothing to release: the objects are plain values in memory.
+		/// </summary>
+		public void Dispose()
+		{
+		}
 
 		/// <summary>
 		/// Store access: adds an object (a Clone of one from this or another database) and gives it its id.

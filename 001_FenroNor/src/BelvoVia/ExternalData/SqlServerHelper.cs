@@ -12,7 +12,9 @@ namespace FenroNor.BelvoVia.ExternalData
 
 		private const string BackupSql = "BACKUP DATABASE @database TO DISK = @file WITH INIT, NAME = @name";
 		private const string RestoreSql = "RESTORE DATABASE @database FROM DISK = @file WITH REPLACE";
-		private const string SetUserModeSql = "DECLARE @sql nvarchar(max) = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET {0}'; EXEC (@sql);";
+		private const string RestoreClosingConnectionsSql =
+			"DECLARE @sql nvarchar(max) = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET SINGLE_USER WITH ROLLBACK IMMEDIATE'; EXEC (@sql); " +
+			RestoreSql + "; SET @sql = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET MULTI_USER'; EXEC (@sql);";
 
 		#endregion
 
@@ -32,9 +34,7 @@ namespace FenroNor.BelvoVia.ExternalData
 		/// </summary>
 		public static void RestoreDatabase(SqlConnectionStringBuilder cs, string backupName, bool closeConnections)
 		{
-			Execute(cs, backupName, closeConnections
-				? string.Format(SetUserModeSql, "SINGLE_USER WITH ROLLBACK IMMEDIATE") + RestoreSql + "; " + string.Format(SetUserModeSql, "MULTI_USER")
-				: RestoreSql);
+			Execute(cs, backupName, closeConnections ? RestoreClosingConnectionsSql : RestoreSql);
 		}
 
 		#endregion
