@@ -1,7 +1,6 @@
 // Stand-in for the CAD host's common types (Autodesk.ProcessPower.Common: PnPMap, AppStringTableReader):
 // a plain stand-in, not a CAD system. A map is an XML file; string tables are XML files in the
 // project's StringTables folder. See stubs/README.md, "Plant project folders".
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
