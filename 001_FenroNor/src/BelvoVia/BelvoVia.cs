@@ -10,7 +10,6 @@ using Autodesk.ProcessPower.DataObjects;
 using System.Runtime.InteropServices;
 using FenroNor.PlantToolResources;
 using System.Linq;
-using Autodesk.AutoCAD.Windows;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantSyncCommon;
 

@@ -372,6 +372,11 @@ namespace Autodesk.ProcessPower.ProjectManager
 		{
 		}
 
+		/// <summary>
+		/// The lock mode of the part's database; one user runs here, so any mode is granted.
+		/// </summary>
+		public Autodesk.ProcessPower.DataObjects.PnPDatabaseMode Mode { get; set; }
+
 		public double GapWidth { get => Number("GeneralSettings", "gapWidth"); set => SetNumber("GeneralSettings", "gapWidth", value); }
 
 		public string GapSymbolName { get => Attr("GeneralSettings", "gapSymbolName"); set => SetAttr("GeneralSettings", "gapSymbolName", value); }
