@@ -221,6 +221,9 @@ namespace FenroNor.PlantSync
             Project targetProject = m_prjSyncer.TargetProject.PnIdProjectPart;            
             foreach (SyncItem drw in m_items)
             {
+                // A category unticked in the preview is left alone, fields included.
+                if (drw.DisabledFromPresnc)
+                    continue;
                 switch (drw.Status)
                 {
                     case SyncStatus.Modified:                        
@@ -273,6 +276,8 @@ namespace FenroNor.PlantSync
                         // Add properties
                         foreach (SyncItemField itemField in drw.Fields)
                         {
+                            if (itemField.DisabledFromPresnc)
+                                continue;
                             // Presync creates every field of a New category with a
                             // DrawingPropsTag.
                             DrawingPropsTag drawingpropsTag = itemField.Tag as DrawingPropsTag;

@@ -49,9 +49,9 @@ namespace FenroNor.PlantSync
 
         protected override void SynchronizeInternal() {
             if(m_items.Count > 0) {
-                // Only the single item is checked, and the enum value is copied, not the displayed
-                // text.
-                if(m_items[0].Status == SyncStatus.Modified) {
+                // Only the single item and its one field (unticked in the preview or not) are
+                // checked, and the enum value is copied, not the displayed text.
+                if(m_items[0].Status == SyncStatus.Modified && !m_items[0].Fields[0].DisabledFromPresnc) {
                     PnIdProject sourcePrj = m_prjSyncer.SourceProject.PnIdProjectPart;
                     PnIdProject targetPrj = m_prjSyncer.TargetProject.PnIdProjectPart;
                     targetPrj.WorkHistoryPromptType = sourcePrj.WorkHistoryPromptType;
