@@ -161,7 +161,7 @@ namespace PlantSync.Tests.Categories
 				c.P3DPaths.P3DSpecSheetDirectory = true;
 			});
 			Assert.Equal(new[] { "Client Modified", "Legacy OK", "Site New" }, Items(Category<ProjectCategsPropsSyncCategory>(synchronizer)));
-			Assert.Equal("Area OK", Category<FileNameFormatSyncCategory>(synchronizer).SyncItems[0].Fields.Select(f => f.Name + " " + f.Status).ElementAt(1));
+			Assert.Equal(new[] { "Drawing OK", "Area OK", "Legacy Deleted", "Sheet New" }, Category<FileNameFormatSyncCategory>(synchronizer).SyncItems[0].Fields.Select(f => f.Name + " " + f.Status));
 			Assert.Single(Category<P3DPathsSyncCategory>(synchronizer).SyncItems[0].Fields);
 
 			// unticked in the preview: the new drawing category and the work history prompt
