@@ -66,10 +66,10 @@ namespace FenroNor.PlantSync
                     {
                         status = SyncStatus.Modified;
                     }
-                    // The field's Tag holds the target's current flag, and SynchronizeInternal
-                    // passes that to SetAutomateLayerAndColor.
+                    // The field's Tag holds the source's flag, and SynchronizeInternal passes
+                    // that to SetAutomateLayerAndColor.
                     settingsItem.AddField(PlantToolResources.Resources.PlantToolsResources.LayerAndColorAssignText,
-                                          srcLayerAndColor.ToString(), tgtLayerAndColor.ToString(), status, tgtLayerAndColor);
+                                          tgtLayerAndColor.ToString(), srcLayerAndColor.ToString(), status, srcLayerAndColor);
                 }
                 if (sInfo.General.CurrentSchemes)
                 {

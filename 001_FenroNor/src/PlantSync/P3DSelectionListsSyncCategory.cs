@@ -93,9 +93,9 @@ namespace FenroNor.PlantSync
                             if (srcPicklist.Contains(tgtPicklistItem.Value))
                             {
                                 PnPPicklistItem srcPicklistItem = srcPicklist[tgtPicklistItem.Value];
-                                // The tag keeps the target description. The sub-field is Modified
+                                // The tag keeps the source description. The sub-field is Modified
                                 // only when target and source descriptions differ.
-                                PickListItemTag itemTag = new PickListItemTag(tgtPicklistItem.Value, tgtPicklistItem.Description);
+                                PickListItemTag itemTag = new PickListItemTag(tgtPicklistItem.Value, srcPicklistItem.Description);
                                 SyncItemField itemField = syncItem.AddNotModifiedField(PlantToolsResources.ValueText, tgtPicklistItem.Value, itemTag);
                                 SyncStatus st = tgtPicklistItem.Description != srcPicklistItem.Description ? SyncStatus.Modified : SyncStatus.NotModified;
                                 itemField.AddSubField(PlantToolsResources.DescriptionText, tgtPicklistItem.Description, srcPicklistItem.Description, st);
@@ -111,7 +111,7 @@ namespace FenroNor.PlantSync
                                     // unchanged.
                                     PickListItemTag itemTag = new PickListItemTag(tgtPicklistItem.Value, tgtPicklistItem.Description);
                                     syncItem.AddDeletedField(PlantToolsResources.ValueText, tgtPicklistItem.Value, itemTag)
-                                            .AddSubField(PlantToolsResources.DescriptionText, tgtPicklistItem.Value, null, SyncStatus.Deleted);
+                                            .AddSubField(PlantToolsResources.DescriptionText, tgtPicklistItem.Description, null, SyncStatus.Deleted);
                                 }
                                 // item is NotModified
                                 else
