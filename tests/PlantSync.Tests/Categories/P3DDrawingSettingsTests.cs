@@ -35,8 +35,12 @@ namespace PlantSync.Tests
 		}
 
 		[Fact]
-		public void LayerAndColorSchemesAreOverwrittenRemovedAndAdded()
+		public void LayerAndColorSettingsAndSchemesTakeTheSourceValues()
 		{
+			PlantProject target = PlantProject.LoadProject(_projects.Target, false);
+			((PipingProject)target.ProjectParts["Piping"]).SetAutomateLayerAndColor(false);
+			((PipingProject)target.ProjectParts["Piping"]).SetCurrentAutomationScheme("Old");
+			target.Save();
 			ProjectSynchronizer synchronizer = Presync(c =>
 			{
 				c.P3DLayerAndColorSettings.General.LayerAndColor = true;
@@ -45,12 +49,17 @@ namespace PlantSync.Tests
 			});
 
 			SyncItem root = Root(synchronizer);
-			Assert.Equal(new[] { "True:NotModified", "Default:NotModified" }, Fields(root.Items[0]));
+			Assert.Equal(new[] { "True:Modified", "Default:Modified" }, Fields(root.Items[0]));
 			Assert.Equal(new[] { "Default:Modified", "Old:Deleted", "Service:New" }, Fields(root.Items[1]));
 			Synchronize(synchronizer);
-			PipingProject target = Reload();
-			Assert.Equal(new[] { "Default", "Service" }, target.GetAllSchemes().Cast<string>());
-			Assert.Equal("1 Size 2 Service", Scheme(target, "Default", "CS300") + " " + Scheme(target, "Service", "Steam"));
+			PipingProject piping = Reload();
+			bool automate = false;
+			string current = null;
+			piping.GetAutomateLayerAndColor(ref automate);
+			piping.GetCurrentAutomationScheme(ref current);
+			Assert.Equal("True Default", automate + " " + current);
+			Assert.Equal(new[] { "Default", "Service" }, piping.GetAllSchemes().Cast<string>());
+			Assert.Equal("1 Size 2 Service", Scheme(piping, "Default", "CS300") + " " + Scheme(piping, "Service", "Steam"));
 		}
 
 		[Fact]
@@ -142,7 +151,79 @@ namespace PlantSync.Tests
 			AssertSameFile(@"Spec Sheets\SS300.pspx");
 		}
 
+		[Theory]
+		[InlineData(true, false, false, SyncStatus.New)]
+		[InlineData(false, true, false, SyncStatus.Deleted)]
+		[InlineData(false, false, true, SyncStatus.Modified)]
+		public void EachOptionOffersOnlyItsOwnChanges(bool add, bool remove, bool overwrite, SyncStatus offered)
+		{
+			ProjectSynchronizer synchronizer = Presync(c => OptionsOf(c).ForEach(o =>
+			{
+				o.AddMissingItems = add;
+				o.RemoveItemsNotInSource = remove;
+				o.OverwriteExistingItems = overwrite;
+			}));
+
+			// Selection lists have no overwrite option: a differing description is always offered.
+			var statuses = synchronizer.SyncCategories.Where(c => !(c is P3DSelectionListsSyncCategory)).Select(c => AllFields(c.SyncItems).Select(f => f.Status).ToList()).ToList();
+			Assert.All(statuses, s => Assert.Empty(s.Except(new[] { SyncStatus.NotModified, offered })));
+			Assert.All(statuses, s => Assert.Contains(offered, s));
+		}
+
+		[Fact]
+		public void AddingMissingItemsLeavesTheOthersAlone()
+		{
+			Synchronize(Presync(c => OptionsOf(c).ForEach(o => o.AddMissingItems = true)));
+
+			var offered = Presync(c => OptionsOf(c).ForEach(o => o.SynchronizeAll())).SyncCategories.SelectMany(c => AllFields(c.SyncItems)).ToList();
+			Assert.Equal(new[] { "3D Import", "Old View", "Z", "Old", "Threaded", "CS600" }, offered.Where(f => f.Status == SyncStatus.Deleted).Select(f => f.ActualValue));
+			Assert.DoesNotContain(offered, f => f.Status == SyncStatus.New);
+			Assert.Contains("Size\" target=\"Size", File.ReadAllText(Path.Combine(_projects.TargetFolder, "ImportExport", "P3DCommon.xml")));
+			Assert.Equal("CS150 sheet, target\n", File.ReadAllText(Path.Combine(_projects.TargetFolder, "Spec Sheets", "CS150.pspx")));
+		}
+
+		[Fact]
+		public void ChangesUncheckedInThePreviewAreNotApplied()
+		{
+			var before = Snapshot();
+			ProjectSynchronizer synchronizer = Presync(c =>
+			{
+				OptionsOf(c).ForEach(o => o.SynchronizeAll());
+				c.P3DLayerAndColorSettings.General.SynchronizeAll();
+				c.P3DPipeConnectionSettings.WeldGaps.Synchronize = true;
+				c.P3DPnIDObjectMapping.Synchronize = c.P3DSpecUpdateSettings.Synchronize = c.P3DMiscellaneousSettings.PipeBendDefault.Synchronize = true;
+			});
+			foreach (SyncItem item in AllItems(synchronizer.SyncCategories.SelectMany(c => c.SyncItems)))
+			{
+				item.DisabledFromPresnc = true;
+				item.Fields.ToList().ForEach(f => f.DisabledFromPresnc = true);
+			}
+
+			Synchronize(synchronizer);
+			var after = Snapshot();
+			Assert.Equal(before.Keys, after.Keys);
+			Assert.All(before, kv => Assert.Equal(kv.Value, after[kv.Key]));
+		}
+
 		#region Helpers
+
+		/// <summary>
+		/// The add, remove and overwrite options of the categories that have them.
+		/// </summary>
+		private static System.Collections.Generic.List<OptionsSyncInfo> OptionsOf(SyncConfiguration c) => new System.Collections.Generic.List<OptionsSyncInfo>
+		{
+			c.P3DExportImportSettings, c.P3DViews, c.P3DSelectionLists, c.P3DLayerAndColorSettings.Schemes, c.P3DPipeConnectionSettings.Joints, c.P3DMiscellaneousSettings.SpecSheets
+		};
+
+		private static System.Collections.Generic.IEnumerable<SyncItem> AllItems(System.Collections.Generic.IEnumerable<SyncItem> items) => items.SelectMany(i => new[] { i }.Concat(AllItems(i.Items)));
+
+		private static System.Collections.Generic.IEnumerable<SyncItemField> AllFields(System.Collections.Generic.IEnumerable<SyncItem> items) => AllItems(items).SelectMany(i => i.Fields);
+
+		/// <summary>
+		/// The content of every file of the target but the symbol-and-style drawing (it gets a new time stamp).
+		/// </summary>
+		private System.Collections.Generic.Dictionary<string, string> Snapshot() => Directory.GetFiles(_projects.TargetFolder, "*", SearchOption.AllDirectories)
+			.Where(f => Path.GetExtension(f) != ".dwg").ToDictionary(f => f, Content);
 
 		private ProjectSynchronizer Presync(Action<SyncConfiguration> configure)
 		{
@@ -191,7 +272,7 @@ namespace PlantSync.Tests
 		}
 
 		/// <summary>
-		/// The file of the target equals the source's (an XML file by its content, not its layout).
+		/// The file of the target equals the source's (an XML file or data cache by its content, not its layout).
 		/// </summary>
 		private void AssertSameFile(string relativePath)
 		{
@@ -201,7 +282,7 @@ namespace PlantSync.Tests
 
 		private static string Content(string file)
 		{
-			if (Path.GetExtension(file) != ".xml")
+			if (Path.GetExtension(file) != ".xml" && Path.GetExtension(file) != ".dcf")
 			{
 				return File.ReadAllText(file);
 			}
