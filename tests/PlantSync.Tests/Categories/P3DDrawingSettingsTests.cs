@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -210,19 +211,19 @@ namespace PlantSync.Tests
 		/// <summary>
 		/// The add, remove and overwrite options of the categories that have them.
 		/// </summary>
-		private static System.Collections.Generic.List<OptionsSyncInfo> OptionsOf(SyncConfiguration c) => new System.Collections.Generic.List<OptionsSyncInfo>
+		private static List<OptionsSyncInfo> OptionsOf(SyncConfiguration c) => new List<OptionsSyncInfo>
 		{
 			c.P3DExportImportSettings, c.P3DViews, c.P3DSelectionLists, c.P3DLayerAndColorSettings.Schemes, c.P3DPipeConnectionSettings.Joints, c.P3DMiscellaneousSettings.SpecSheets
 		};
 
-		private static System.Collections.Generic.IEnumerable<SyncItem> AllItems(System.Collections.Generic.IEnumerable<SyncItem> items) => items.SelectMany(i => new[] { i }.Concat(AllItems(i.Items)));
+		private static IEnumerable<SyncItem> AllItems(IEnumerable<SyncItem> items) => items.SelectMany(i => new[] { i }.Concat(AllItems(i.Items)));
 
-		private static System.Collections.Generic.IEnumerable<SyncItemField> AllFields(System.Collections.Generic.IEnumerable<SyncItem> items) => AllItems(items).SelectMany(i => i.Fields);
+		private static IEnumerable<SyncItemField> AllFields(IEnumerable<SyncItem> items) => AllItems(items).SelectMany(i => i.Fields);
 
 		/// <summary>
 		/// The content of every file of the target but the symbol-and-style drawing (it gets a new time stamp).
 		/// </summary>
-		private System.Collections.Generic.Dictionary<string, string> Snapshot() => Directory.GetFiles(_projects.TargetFolder, "*", SearchOption.AllDirectories)
+		private Dictionary<string, string> Snapshot() => Directory.GetFiles(_projects.TargetFolder, "*", SearchOption.AllDirectories)
 			.Where(f => Path.GetExtension(f) != ".dwg").ToDictionary(f => f, Content);
 
 		private ProjectSynchronizer Presync(Action<SyncConfiguration> configure)
@@ -253,7 +254,7 @@ namespace PlantSync.Tests
 
 		private static string[] MapNames(PipingProject project)
 		{
-			var names = new System.Collections.Generic.List<string>();
+			var names = new List<string>();
 			foreach (var map in project.ImportExportMaps)
 			{
 				names.Add(map.Name);
