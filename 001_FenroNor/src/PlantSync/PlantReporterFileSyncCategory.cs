@@ -306,10 +306,10 @@ namespace FenroNor.PlantSync
                 // that recurs later in the listing is rechecked and gives the same result.
                 if (lastFolder != tokens[0])
                 {
-                    // Files under a top-level folder X are left out when _X\X.backup exists in the
-                    // project folder. For Rep that marker is C:\P\_Rep\Rep.backup. A file lying
-                    // directly in projectPath uses its own name as tokens[0].
-                    var backFolderName = projectPath + Path.DirectorySeparatorChar + "_" + tokens[0] + Path.DirectorySeparatorChar + tokens[0] + ".backup";
+                    // Files under a top-level folder X are left out when X\X.backup (the backup's
+                    // marker) exists in the project folder. For Rep that marker is C:\P\Rep\Rep.backup.
+                    // A file lying directly in projectPath uses its own name as tokens[0].
+                    var backFolderName = projectPath + Path.DirectorySeparatorChar + tokens[0] + Path.DirectorySeparatorChar + tokens[0] + ".backup";
                     lastFolder = tokens[0];
 
                     if (File.Exists(backFolderName))

@@ -1,0 +1,1 @@
+<SpecDriven spec="CS150" rating="300" />

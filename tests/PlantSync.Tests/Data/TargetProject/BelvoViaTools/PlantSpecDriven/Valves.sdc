@@ -1,0 +1,1 @@
+<SpecDriven spec="SS300" />
