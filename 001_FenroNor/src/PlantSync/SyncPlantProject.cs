@@ -425,12 +425,12 @@ namespace FenroNor.PlantSync
 			destination = Path.Combine(ProjectPath, "PlantReporterConfigFiles");
 			CopyAllFilesFromTo(source, destination);
 
-			source = Path.Combine(restorePath, "LinkConfigFiles");
-			destination = Path.Combine(ProjectPath, "LinkConfigFiles");
+			source = LinkFileSyncCategory.GetLinkConfigurationFolder(restorePath);
+			destination = LinkFileSyncCategory.GetLinkConfigurationFolder(ProjectPath);
 			CopyAllFilesFromTo(source, destination);
 
-			source = Path.Combine(restorePath, "SpecDrivenConfigFiles");
-			destination = Path.Combine(ProjectPath, "SpecDrivenConfigFiles");
+			source = SpecDrivenFileSyncCategory.GetSpecDrivenDirectory(restorePath);
+			destination = SpecDrivenFileSyncCategory.GetSpecDrivenDirectory(ProjectPath);
 			CopyAllFilesFromTo(source, destination);
 
 			RestoreSqlServerDatabases();

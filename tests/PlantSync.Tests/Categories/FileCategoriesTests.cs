@@ -44,9 +44,11 @@ namespace PlantSync.Tests.Categories
 		}
 
 		[Fact]
-		public void BackupHoldsTheFoldersAndMarkedBackupFoldersAreLeftOut()
+		public void BackupHoldsTheFoldersLeavesMarkedFoldersOutAndRestoresThem()
 		{
 			var projects = new TestProjects();
+			Dictionary<string, string> before = Categories.SelectMany(c => Directory.GetFiles(Path.Combine(projects.TargetFolder, (string)c[1])))
+			                                              .ToDictionary(f => f, File.ReadAllText);
 			ProjectSynchronizer synchronizer = projects.Presync(c => Categories.ToList().ForEach(x => Set(c, (string)x[0], true, true, true)));
 			Assert.Equal(SyncResultType.Success, synchronizer.Synchronize(Path.Combine("[PP]", "PS", "[PN]_PS"), false).ResultType);
 
@@ -66,6 +68,9 @@ namespace PlantSync.Tests.Categories
 			again.Commit();
 			Assert.True(File.Exists(Path.Combine(projects.Folder, "again", "PlantReporterConfigFiles", "Lines.rcf")));
 			Assert.False(Directory.Exists(Path.Combine(projects.Folder, "again", "PS")));
+
+			synchronizer.TargetProject.RestoreProject(backup);
+			Assert.All(before, file => Assert.Equal(file.Value, File.ReadAllText(file.Key)));
 		}
 
 		/// <summary>
