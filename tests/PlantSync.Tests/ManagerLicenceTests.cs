@@ -39,7 +39,7 @@ namespace PlantSync.Tests
 		}
 
 		[Fact]
-		public void ABrokenSettingsFileGivesTheManagerDefaults()
+		public void WithABrokenSettingsFileTheAddInStartsWithDefaults()
 		{
 			string oldAppData = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 			string appData = Path.Combine(Path.GetTempPath(), "PlantSyncTests_" + Guid.NewGuid().ToString("N"));
