@@ -544,6 +544,7 @@ namespace FenroNor.PlantSync
 					try
 					{
 						dataLinksMgr.AcceptMetadataChanges();
+						P3DProjectPart.DataLinksManager?.AcceptMetadataChanges();
 					}
 					catch (Exception exc)
 					{
