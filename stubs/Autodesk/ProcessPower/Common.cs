@@ -52,10 +52,13 @@ namespace Autodesk.ProcessPower.Common
 	/// </summary>
 	public class AppStringTableReader
 	{
+		/// <summary>
+		/// Classes is another name of the class names table (ClassNames.xml).
+		/// </summary>
 		public enum StringTableType
 		{
 			ClassNames,
-			Classes,
+			Classes = ClassNames,
 			ShowTagNames,
 			AnnotationNames,
 			GraphicalStyleNames,
@@ -125,7 +128,7 @@ namespace Autodesk.ProcessPower.Common
 
 		private static string Key(string key, string subKey) => string.IsNullOrEmpty(subKey) ? key : key + "-" + subKey;
 
-		private string FileOf(StringTableType type) => Path.Combine(_folder, type + ".xml");
+		private string FileOf(StringTableType type) => Path.Combine(_folder, (type == StringTableType.ClassNames ? "ClassNames" : type.ToString()) + ".xml");
 
 		private Dictionary<string, string> Table(StringTableType type)
 		{
