@@ -905,7 +905,7 @@ namespace FenroNor.PlantSync
                 {
                     // the first component is the prod id - because the format is [<prodId>\<projName>_<prodId>_<suffix>]
                     // the rest are path elements - sub folder <projName>_<prodId>_<suffix> which holds the pspid
-                    var list = path.Substring(projParentFolderPath.Length + 1).Split(Path.DirectorySeparatorChar); ;
+                    var list = path.Substring(projParentFolderPath.Length + 1).Split('\\', Path.DirectorySeparatorChar);
 
                     // The marker is written once and never overwritten. Repeated backups into the
                     // same first folder reuse it.

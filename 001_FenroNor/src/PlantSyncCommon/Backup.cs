@@ -78,7 +78,7 @@ namespace FenroNor.PlantSyncCommon
 		/// Extensions are compared as Path.GetExtension returns them: with the leading dot, and
 		/// case-sensitively. So ".bak" must be listed exactly as ".bak", not "bak" or ".BAK".
 		/// </summary>
-		public void AddFileForBackup(string filePath, string backupPath = null)
+		public void AddFileForBackup(string filePath, string backupPath = "")
 		{
 			if (m_extensionsBlackList != null)
 			{
