@@ -135,6 +135,23 @@ namespace PlantSync.Tests
 		}
 
 		[Fact]
+		public void AFailedSaveRestoresTheTargetFromItsBackup()
+		{
+			UseConfiguration(c => c.WorkHistoryPrompts.Synchronize = true);
+			_manager.SetTemplateProject(_projects.Source);
+			_manager.SetTargets(new StringCollection { _projects.Target });
+			_manager.SyncManager.Presync();
+			string pipingPart = Path.Combine(_projects.TargetFolder, "Piping.xml");
+			File.Delete(pipingPart);
+			Directory.CreateDirectory(pipingPart);
+
+			ProjectSyncResult result = Assert.Single(_manager.SyncManager.Synchronize(@"[PP]\PS\[PN]_PS", false));
+
+			Assert.Equal(SyncResultType.Error, result.ResultType);
+			Assert.Contains("workHistoryPrompt=\"Never\"", File.ReadAllText(Path.Combine(_projects.TargetFolder, "PnId.xml")));
+		}
+
+		[Fact]
 		public void TheSourceOpenedAsSyncManagerDoesGivesItsDetails()
 		{
 			_manager.SetTemplateProject(_projects.Source);

@@ -141,8 +141,6 @@ namespace FenroNor.PlantSync
 						{
 							foreach (string message in _pendingStatusMessages)
 							{
-								_presyncProgressListForm.AddStatusMessage(message);
-
 								//it is also necessary to invoke calls to the progress control
 								//on the created thread
 								_presyncProgressListForm.Invoke(new AddStatusMessageDelegate(_presyncProgressListForm.AddStatusMessage), message);
