@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 
 using FenroNor.PlantProjectConfig.Configs.PSSettings.Enums;
 using FenroNor.PlantSync;
 using FenroNor.PlantSyncCommon;
+using FenroNor.PlantToolsCommon;
 using Ionic.Zip;
 using Xunit;
 
@@ -149,6 +151,35 @@ namespace PlantSync.Tests
 
 			Assert.Equal(SyncResultType.Error, result.ResultType);
 			Assert.Contains("workHistoryPrompt=\"Never\"", File.ReadAllText(Path.Combine(_projects.TargetFolder, "PnId.xml")));
+		}
+
+		[Fact]
+		public void TheSettingsDialogShowsTheBackupPathAndRefusesOneWithASyntaxError()
+		{
+			_manager.Settings.BackupPath = @"[PP]\PS\[PN]";
+			int errors = 0;
+			Func<Form, IWin32Window, DialogResult> showForm = GenericDialog.ShowForm;
+			GenericDialog.ShowForm = (form, owner) => { errors++; return DialogResult.OK; };
+			try
+			{
+				using (var settingsForm = new SettingsForm())
+				{
+					settingsForm.Show();
+					Control backupPath = settingsForm.Controls.Find("_backupPathTxtBox", true).Single();
+					Assert.Equal(@"[PP]\PS\[PN]", backupPath.Text);
+
+					backupPath.Text = @"[PP]\PS\[PN";
+					((Button)settingsForm.Controls.Find("_okBtn", true).Single()).PerformClick();
+
+					Assert.Equal(1, errors);
+					Assert.Equal(DialogResult.None, settingsForm.DialogResult);
+					Assert.Equal(@"[PP]\PS\[PN]", _manager.Settings.BackupPath);
+				}
+			}
+			finally
+			{
+				GenericDialog.ShowForm = showForm;
+			}
 		}
 
 		[Fact]

@@ -878,7 +878,6 @@ namespace FenroNor.PlantSync {
             // 
             // _okBtn
             // 
-            this._okBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
             this._okBtn.Dock = System.Windows.Forms.DockStyle.Fill;
             this._okBtn.Location = new System.Drawing.Point(388, 530);
             this._okBtn.Margin = new System.Windows.Forms.Padding(10, 5, 0, 0);
