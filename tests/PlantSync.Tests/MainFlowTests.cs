@@ -27,7 +27,10 @@ namespace PlantSync.Tests
 
 		public MainFlowTests()
 		{
-			_manager.LoadSettings();
+			if (_manager.Settings == null)
+			{
+				_manager.LoadSettings();
+			}
 			_manager.Cleanup();
 		}
 
