@@ -107,8 +107,8 @@ namespace FenroNor.PlantSync
 
         /// <summary>
         /// Deleted fields are never removed one by one. When any field is Deleted, the whole list
-        /// is cleared and rebuilt from the NotModified and New fields in field order. Otherwise new
-        /// statuses are only appended.
+        /// is cleared and rebuilt from the NotModified, New and unchecked Deleted fields in field
+        /// order. Otherwise new statuses are only appended.
         /// </summary>
         protected override void SynchronizeInternal()
         {
@@ -126,6 +126,9 @@ namespace FenroNor.PlantSync
                 if (itemField.DisabledFromPresnc)
                 {
                     Log.DebugFormat("SyncItemField: {0} - DisabledFromPresnc == {1}", itemField.Name, itemField.DisabledFromPresnc);
+                    // A deleted status the user kept goes back into the rebuilt list.
+                    if (list != null && itemField.Status == SyncStatus.Deleted)
+                        list.Add(itemField.ActualValue);
                     continue;
                 }
 

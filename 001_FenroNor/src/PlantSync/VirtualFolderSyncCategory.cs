@@ -256,6 +256,8 @@ namespace FenroNor.PlantSync {
             }
 
             foreach(var item in syncItem.Items) {
+                if(item.DisabledFromPresnc)
+                    continue;
                 SynchronizeItem(currentItemPath, GetFolderGuid(currentItemVirtualFolder), item);
             }
         }
