@@ -168,10 +168,8 @@ namespace PlantSync.Tests.Categories
 				@"<Table Name=""Equipment"" Base=""EngineeringItems""><Column Name=""Tracing"" Type=""System.String"" Length=""50""><Attribute Name=""TYPE"" Value=""PnPPickListType"" /><Attribute Name=""PICKLISTNAME"" Value=""Tracing Type"" /></Column></Table>"));
 			ProjectSynchronizer synchronizer = Presync(c => c.SelectionLists.RemoveItemsNotInSource = c.DrawingHistoryStatus.RemoveItemsNotInSource = true);
 
-			SyncItem tracingType = Category<SelectionListsSyncCategory>(synchronizer).SyncItems[1];
-			Assert.Equal(SyncStatus.NotModified, tracingType.Status);
-			Assert.NotNull(tracingType.Warning);
 			Assert.Equal(new[] { "Modified Insulation Type", "NotModified Tracing Type" }, Items<SelectionListsSyncCategory>(synchronizer));
+			Assert.NotNull(Category<SelectionListsSyncCategory>(synchronizer).SyncItems[1].Warning);
 			Assert.Equal(new[] { "NotModified For Review", "NotModified Draft", "Deleted Obsolete" }, Fields<DrawingHistoryStatusSyncCategory>(synchronizer));
 			PnIdProject target = SynchronizeAndReload(synchronizer);
 			Assert.Equal(new[] { "Insulation Type", "Tracing Type" }, Each(target.Picklists.GetEnumerator(), l => l.Name));
