@@ -1,14 +1,17 @@
 // Stand-in for the CAD host program: it loads the add-in (PlantSync.dll), calls Initialize on its
 // IExtensionApplication, creates the ribbon, then reads command names from standard input like the host's
 // command line. Each command first raises the document lock event (an add-in may veto it), then its
-// [CommandMethod] runs. A ribbon button runs by its id, RIBBON lists the ribbon. At end of input the host
-// raises QuitWillStart and calls Terminate.
+// [CommandMethod] runs. A ribbon button runs by its id, RIBBON lists the ribbon, OPEN <path of a Project.xml>
+// makes that project the current one and CLOSE closes it. At end of input the host raises QuitWillStart and
+// calls Terminate.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Autodesk.AutoCAD.Runtime;
+using Autodesk.ProcessPower.PlantInstance;
+using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.Windows;
 using CoreApplication = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
@@ -57,6 +60,14 @@ namespace CadHost
 				if (name.Equals("RIBBON", StringComparison.OrdinalIgnoreCase))
 				{
 					PrintRibbon();
+				}
+				else if (name.StartsWith("OPEN ", StringComparison.OrdinalIgnoreCase))
+				{
+					Run(() => PlantApplication.CurrentProject = PlantProject.LoadProject(name.Substring(5).Trim().Trim('"'), false));
+				}
+				else if (name.Equals("CLOSE", StringComparison.OrdinalIgnoreCase))
+				{
+					Run(() => PlantApplication.CurrentProject = null);
 				}
 				else if (button != null && !button.IsEnabled)
 				{

@@ -853,6 +853,7 @@ namespace FenroNor.PlantSync
 
         private void OnPlantApplication_CurrentProjectToBeClosedEvent()
         {
+            Log.Debug("[OnPlantApplication_CurrentProjectToBeClosedEvent]");
             //this informs other ACPT-modules that the project is closing, giving them the soonest 
             //opportunity to release locks, or anything else that might prevent the project to be
             //closed.
