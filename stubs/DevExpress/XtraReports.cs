@@ -122,7 +122,7 @@ namespace DevExpress.XtraReports.UI
 	/// A report: its bands, parameters and version. Its layout is an XML document:
 	/// &lt;XtraReport Version=".."&gt;&lt;Band Type="DetailBand" Name=".." Height=".." Padding="l,r,t,b,dpi" TextAlignment=".."/&gt;...
 	/// &lt;Parameter Type="(full type name)" Name=".." ParameterType="String" Description=".."&gt;value&lt;/Parameter&gt;...&lt;/XtraReport&gt;.
-	/// A parameter's type is one derived from Parameter in the report's own assembly or in this one.
+	/// A parameter's type is one derived from Parameter in the assembly of the report's type or of one of its base classes.
 	/// </summary>
 	public class XtraReport : Component, ISupportInitialize
 	{
@@ -157,9 +157,14 @@ namespace DevExpress.XtraReports.UI
 				band.TextAlignment = ParseEnum<TextAlignment>(e.Attribute("TextAlignment"));
 				return band;
 			}).ToList();
+			List<Assembly> assemblies = new List<Assembly>();
+			for (Type type = GetType(); type != null; type = type.BaseType)
+			{
+				assemblies.Add(type.Assembly);
+			}
 			List<Parameter> parameters = root.Elements("Parameter").Select(e =>
 			{
-				Parameter parameter = Create<Parameter>((string)e.Attribute("Type"), GetType().Assembly, typeof(Parameter).Assembly);
+				Parameter parameter = Create<Parameter>((string)e.Attribute("Type"), assemblies.ToArray());
 				parameter.Name = (string)e.Attribute("Name");
 				parameter.ParameterType = ParseEnum<ParameterType>(e.Attribute("ParameterType"));
 				parameter.Description = (string)e.Attribute("Description");

@@ -153,6 +153,7 @@ namespace PlantSync.Tests
 			ProjectSyncResult result = Assert.Single(_manager.SyncManager.Synchronize(@"[PP]\PS\[PN]_PS", false));
 
 			Assert.Equal(SyncResultType.Error, result.ResultType);
+			Assert.EndsWith("cannot be saved: " + result.Exception.InnerException.Message, result.Exception.Message);
 			Assert.Contains("workHistoryPrompt=\"Never\"", File.ReadAllText(Path.Combine(_projects.TargetFolder, "PnId.xml")));
 		}
 

@@ -123,7 +123,8 @@ namespace PlantSync.Tests
 				Assert.True(installed.Contains(AutoCADVersion.v2021));
 				Assert.False(installed.Contains(AutoCADVersion.v2020));
 				Assert.DoesNotContain(installed, d => d.AutoCADVersion == AutoCADVersion.None);
-				Assert.Equal(AutoCADVersion.v2021, installed[AutoCADVersion.v2021, Language.German].AutoCADVersion);
+				Assert.Equal(@"C:\Acad\PLNT3D\de-DE", installed[AutoCADVersion.v2021, Language.German].PlantLanguageLocation);
+				Assert.Equal(@"C:\Acad\en-US", installed[AutoCADVersion.v2021, Language.English].AcadLanguageLocation);
 				Assert.Null(installed[AutoCADVersion.v2020, Language.English]);
 			}
 			finally

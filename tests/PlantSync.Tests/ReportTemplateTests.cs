@@ -9,15 +9,22 @@ namespace PlantSync.Tests
 {
 	public class ReportTemplateTests
 	{
+		/// <summary>
+		/// A caller's report, in an assembly of its own.
+		/// </summary>
+		private class ValveReport : XtraReportTemplate
+		{
+		}
+
 		[Fact]
-		public void LayoutRoundTripKeepsProjectParametersWithoutTheirValues()
+		public void LayoutRoundTripIntoASubclassKeepsProjectParametersWithoutTheirValues()
 		{
 			XtraReportTemplate template = new XtraReportTemplate();
 			template.AddProjectParameter("Project Name", "Old", "Old description");
 			template.AddProjectParameter("Project Name", "Plant 1", "Name of the project");
 			template.Parameters.Add(new Parameter { Name = "Other", Value = "kept", Description = "" });
 
-			XtraReportTemplate loaded = new XtraReportTemplate();
+			XtraReportTemplate loaded = new ValveReport();
 			loaded.LoadLayoutFromString(template.SaveLayoutAsString());
 
 			Parameter projectName = Assert.IsType<ProjectParameter>(loaded.Parameters.Single(p => p.Name == "Project_Name"));

@@ -155,7 +155,8 @@ namespace FenroNor.PlantSync {
 
         /// <summary>
         /// Applies one item, then recurses into its children with this folder's guid as their
-        /// parent, so a parent always exists before its children. The path joins names with '/'.
+        /// parent, so a parent always exists before its children; a deleted folder is removed after
+        /// its children. The path joins names with '/'.
         /// For example, parent "Area1" and item "Pumps" give "Area1/Pumps".
         /// </summary>
         private void SynchronizeItem(string currentPath, string parentFolderGuid, SyncItem syncItem) {
@@ -248,10 +249,6 @@ namespace FenroNor.PlantSync {
                     break;
                 case SyncStatus.Deleted:
                     currentItemVirtualFolder = syncItem.Tag as PnPProjectFolder;
-                    // Drawings must leave the folder before it is removed. A failed move throws
-                    // after the earlier drawings were already moved, and the folder stays.
-                    MoveDrawingsToRoot(currentItemVirtualFolder);
-                    targetPrj.RemoveFolder(GetFolderGuid(currentItemVirtualFolder));
                     break;
             }
 
@@ -259,6 +256,14 @@ namespace FenroNor.PlantSync {
                 if(item.DisabledFromPresnc)
                     continue;
                 SynchronizeItem(currentItemPath, GetFolderGuid(currentItemVirtualFolder), item);
+            }
+
+            if(syncItem.Status == SyncStatus.Deleted) {
+                // Drawings must leave the folder before it is removed, after its sub-folders were
+                // handled above. A failed move throws after the earlier drawings were already
+                // moved, and the folder stays.
+                MoveDrawingsToRoot(currentItemVirtualFolder);
+                targetPrj.RemoveFolder(GetFolderGuid(currentItemVirtualFolder));
             }
         }
 

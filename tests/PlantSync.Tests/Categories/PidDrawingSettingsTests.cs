@@ -74,13 +74,14 @@ namespace PlantSync.Tests.Categories
 		{
 			ProjectSynchronizer synchronizer = Presync(c => c.VirtualFolders.SynchronizeAll());
 
-			Assert.Equal(new[] { "Modified Area 100", "Deleted Area 100/Old Area", "New Area 200", "New Area 200/Pumps", "Deleted Area 300" }, Items<VirtualFolderSyncCategory>(synchronizer));
+			Assert.Equal(new[] { "Modified Area 100", "Deleted Area 100/Old Area", "New Area 200", "New Area 200/Pumps", "Deleted Area 300", "Deleted Area 300/Sub 310" }, Items<VirtualFolderSyncCategory>(synchronizer));
 			PnIdProject target = SynchronizeAndReload(synchronizer);
 			Assert.Equal(new[] { "Area 100", "Area 200", "Area 200/Pumps" }, Folders(target.ProjectItems));
 			Assert.Equal(@"Templates\PID.dwt", ((PnPProjectFolder)target.ProjectItems[0]).TemplateFile);
 			Assert.True(Directory.Exists(Path.Combine(m_projects.TargetFolder, @"PID DWG\Area 200\Pumps")));
-			// the drawing of the removed folder is moved to the root
+			// the drawings of the removed folder and of its sub-folder are moved to the root
 			Assert.Null(target.GetPnPDrawingFiles().Single(d => d.Name == "P-300").Folder);
+			Assert.Null(target.GetPnPDrawingFiles().Single(d => d.Name == "P-310").Folder);
 		}
 
 		[Fact]
@@ -154,7 +155,7 @@ namespace PlantSync.Tests.Categories
 			Assert.Equal(valveList, TargetText(@"Reports\ValveList.xml"));
 			Assert.Equal(new[] { "Pumps", "Lines", "Valves" }, target.Views.Select(v => v.Name));
 			Assert.Equal(@"<Level class=""Equipment"" />", target.Views[0].Levels.Trim());
-			Assert.Equal(new[] { "Area 100", "Area 100/Old Area", "Area 300", "Area 200", "Area 200/Pumps" }, Folders(target.ProjectItems));
+			Assert.Equal(new[] { "Area 100", "Area 100/Old Area", "Area 300", "Area 300/Sub 310", "Area 200", "Area 200/Pumps" }, Folders(target.ProjectItems));
 			Assert.Equal(string.Empty, ((PnPProjectFolder)target.ProjectItems[0]).TemplateFile);
 			Assert.Equal(new[] { "For Review", "Draft", "Obsolete", "Issued" }, target.DrawingHistoryStatuses.Select(s => s.Name));
 		}

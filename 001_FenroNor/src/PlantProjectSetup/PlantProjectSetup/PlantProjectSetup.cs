@@ -1,3 +1,4 @@
+// Stand-in for the maker's separate plant project setup module, whose content is no part of this code.
 using System.Drawing;
 using System.Windows.Forms;
 

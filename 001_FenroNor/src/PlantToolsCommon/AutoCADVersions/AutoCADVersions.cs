@@ -49,10 +49,9 @@ namespace FenroNor.PlantToolsCommon.AutoCADVersions
             {
                 try
                 {
-                    // Path.GetFileNameWithoutExtension also splits at ':', so only the part after
-                    // the colon is parsed as hex, e.g. "...:409" gives 0x409 = 1033. Anything
-                    // unparsable yields Language.Undefined.
-                    return LanguageHelper.GetLanguage(Convert.ToInt32(Path.GetFileNameWithoutExtension(AcadLanguageRegistryKey), 16));
+                    // Only the part after the colon is parsed as hex, e.g. "...:409" gives
+                    // 0x409 = 1033. Anything unparsable yields Language.Undefined.
+                    return LanguageHelper.GetLanguage(Convert.ToInt32(GetLanguageCode(AcadLanguageRegistryKey), 16));
                 }
                 catch (Exception)
                 {
@@ -67,7 +66,7 @@ namespace FenroNor.PlantToolsCommon.AutoCADVersions
             {
                 try
                 {
-                    return LanguageHelper.GetLanguage(Convert.ToInt32(Path.GetFileNameWithoutExtension(PlantLanguageRegistryKey), 16));
+                    return LanguageHelper.GetLanguage(Convert.ToInt32(GetLanguageCode(PlantLanguageRegistryKey), 16));
                 }
                 catch (Exception)
                 {
@@ -80,6 +79,15 @@ namespace FenroNor.PlantToolsCommon.AutoCADVersions
         public override string ToString()
         {
             return $"{base.ToString()} <{AutoCADVersion}>, <{PlantLanguage}>";
+        }
+
+        /// <summary>
+        /// The part of a registry key name after the last '\', '/' or ':' on every platform, e.g.
+        /// "...\ACAD-1234:409" gives "409".
+        /// </summary>
+        internal static string GetLanguageCode(string registryKey)
+        {
+            return registryKey.Substring(registryKey.LastIndexOfAny(new[] { '\\', '/', ':' }) + 1);
         }
     }
 
@@ -396,7 +404,7 @@ namespace FenroNor.PlantToolsCommon.AutoCADVersions
                 object val = Registry.GetValue(baseReg, "UPILocation", null);
                 if (val != null)
                 {
-                    lang = Path.GetFileName(baseReg);
+                    lang = AutocadDefinition.GetLanguageCode(baseReg);
                     if(languageLocations == null)
                     {
                         languageLocations = new Dictionary<string, string>();
@@ -408,7 +416,7 @@ namespace FenroNor.PlantToolsCommon.AutoCADVersions
                     val = Registry.GetValue(baseReg, "LPUPILocation", null);
                     if (val != null)
                     {
-                        lang = Path.GetFileName(baseReg);
+                        lang = AutocadDefinition.GetLanguageCode(baseReg);
                         if (languageLocations == null)
                         {
                             languageLocations = new Dictionary<string, string>();
