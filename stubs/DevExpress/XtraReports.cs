@@ -162,9 +162,10 @@ namespace DevExpress.XtraReports.UI
 			{
 				assemblies.Add(type.Assembly);
 			}
+			Assembly[] parameterAssemblies = assemblies.ToArray();
 			List<Parameter> parameters = root.Elements("Parameter").Select(e =>
 			{
-				Parameter parameter = Create<Parameter>((string)e.Attribute("Type"), assemblies.ToArray());
+				Parameter parameter = Create<Parameter>((string)e.Attribute("Type"), parameterAssemblies);
 				parameter.Name = (string)e.Attribute("Name");
 				parameter.ParameterType = ParseEnum<ParameterType>(e.Attribute("ParameterType"));
 				parameter.Description = (string)e.Attribute("Description");
