@@ -1920,6 +1920,8 @@ namespace FenroNor.PlantSync
                             // delete the existing field and disable it
                             if (!tgtPropDef.IsInherited)
                                 pi = new PropertyInfo(null, tgtPropDef);
+                            else
+                                pi = null;
                             field = si.AddDeletedField(tag, tgtPropDef.Name, pi);
                             field.Warning = PlantToolsResources.DifferentPropertyType2;
                             // Both fields of the pair have no checkbox, so the user cannot pick
