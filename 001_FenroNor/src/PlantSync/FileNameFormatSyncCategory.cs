@@ -105,8 +105,7 @@ namespace FenroNor.PlantSync
                 {
                     if (info.OverwriteExistingItems)
                     {
-                        // Only Type, Length and Delimiter are compared, so a format that differs
-                        // only in NameType is listed as not modified.
+                        // Type, Length, Delimiter and NameType are compared.
                         if (!AreEqual(srcFnf, tgtFnf))
                         {
                             FileNameFormatTag tag = new FileNameFormatTag(srcFnf, tgtFnf);
@@ -256,6 +255,8 @@ namespace FenroNor.PlantSync
             if (srcFnf.Length != tgtFnf.Length)
                 return false;
             if (srcFnf.Delimiter != tgtFnf.Delimiter)
+                return false;
+            if (srcFnf.NameType != tgtFnf.NameType)
                 return false;
 
             return true;
