@@ -38,6 +38,7 @@ namespace FenroNor.PlantSync
             // Removing the handler first leaves at most one subscription per instance.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             InitializeComponent();
             // Localize sets Text on the controls that InitializeComponent creates, so it must come
             // after it. Calling it here makes the labels match the current language from the
