@@ -68,8 +68,8 @@ namespace FenroNor.PlantSync
 
                 string newTgtRelatedFilesDir = null;
 
-                // An empty source folder leaves the proposed value null, and that null is compared
-                // with the target folder.
+                // An empty source folder leaves the proposed value null, and the target folder is
+                // then kept as it is.
                 if (!String.IsNullOrEmpty(srcRelatedFilesDir))
                 {
                     // A source folder inside the source project is moved to the same place under
@@ -81,7 +81,7 @@ namespace FenroNor.PlantSync
                         newTgtRelatedFilesDir = srcRelatedFilesDir;
                 }
 
-                bool modified = !PathHelper.ArePathsEqual(newTgtRelatedFilesDir, tgtRelatedFilesDir);
+                bool modified = !String.IsNullOrEmpty(newTgtRelatedFilesDir) && !PathHelper.ArePathsEqual(newTgtRelatedFilesDir, tgtRelatedFilesDir);
                 SyncStatus status = modified ? SyncStatus.Modified : SyncStatus.NotModified;
 
                 if (modified)
