@@ -244,7 +244,15 @@ namespace FenroNor.PlantSync
                         {
                             m_projectCmbBox.SelectedItem = item;
                             found = true;
-                            Manager.Instance.SetTemplateProject(item);
+                            try
+                            {
+                                Manager.Instance.SetTemplateProject(item);
+                            }
+                            catch(Exception)
+                            {
+                                // invalid file
+                                Manager.Instance.ClearTemplateProject();
+                            }
                             FillProjectInfoData();
                             break;
                         }
@@ -257,7 +265,15 @@ namespace FenroNor.PlantSync
                 {
                     m_projectCmbBox.Items.Add(currentAcadProject);
                     m_projectCmbBox.SelectedItem = currentAcadProject;
-                    Manager.Instance.SetTemplateProject(currentAcadProject);
+                    try
+                    {
+                        Manager.Instance.SetTemplateProject(currentAcadProject);
+                    }
+                    catch(Exception)
+                    {
+                        // invalid file
+                        Manager.Instance.ClearTemplateProject();
+                    }
                     FillProjectInfoData();
                 }
             }
