@@ -1603,7 +1603,7 @@ namespace FenroNor.PlantSync
                             {
                                 if (!tgtPick.Contains(item.Value))
                                 {
-                                    tgtPick.Add(item.Value, item.Description);
+                                    tgtPick.Add(item.Value, item.SymbolName);
                                 }
                             }
                         }
