@@ -93,14 +93,14 @@ namespace FenroNor.PlantSync
                 String srcPath = srcPrj.ProjectPath + "\\" + "PIDTo3dClassMapping.xml";
                 String trgPath = trgPrj.ProjectPath + "\\" + "PIDTo3dClassMapping.xml";
 
-                // FromXml returns null for a missing or unreadable file; a null source map makes
-                // Equals throw here.
+                // FromXml returns null for a missing or unreadable file; with a null source map
+                // there is nothing to copy.
                 Autodesk.ProcessPower.Common.PnPMap srcPnPMap = FromXml(srcPath) as Autodesk.ProcessPower.Common.PnPMap;
                 Autodesk.ProcessPower.Common.PnPMap trgPnPMap = FromXml(trgPath) as Autodesk.ProcessPower.Common.PnPMap;
 
                 // Difference is decided by the Equals of PnPMap; with a null target map the field
                 // is always marked modified.
-                if (!srcPnPMap.Equals(trgPnPMap))
+                if (srcPnPMap != null && !srcPnPMap.Equals(trgPnPMap))
                 {
                     PnIDObjectMappingTag info = new PnIDObjectMappingTag(srcPath, trgPath);
                     pnIDObjectMapItem.AddModifiedField(PlantToolResources.Resources.PlantToolsResources.PnIDObjectMappingText, "PIDTo3dClassMapping", "PIDTo3dClassMapping", info);
