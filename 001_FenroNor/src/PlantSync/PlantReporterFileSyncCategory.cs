@@ -4,6 +4,7 @@ namespace FenroNor.PlantSync
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Windows.Forms;
 
     using log4net;
@@ -121,8 +122,7 @@ namespace FenroNor.PlantSync
             var tgtPrjPath = this.m_prjSyncer.GetTargetProjectPath();
 
             // Both lists hold .rcf paths relative to their own project folder, so entries compare
-            // directly. List.Contains uses ordinal, case-sensitive equality, so names that differ
-            // only in case count as different files.
+            // directly, ignoring case, so names that differ only in case count as the same file.
             var srcList = GetFileList(srcPrjPath, "*.rcf");
             var tgtList = GetFileList(tgtPrjPath, "*.rcf");
 
@@ -133,7 +133,7 @@ namespace FenroNor.PlantSync
             {
                 foreach (string srcName in srcList)
                 {
-                    if (!tgtList.Contains(srcName))
+                    if (!tgtList.Contains(srcName, StringComparer.OrdinalIgnoreCase))
                     {
                         // A New field carries an empty current value and the relative path as its
                         // new value.
@@ -152,7 +152,7 @@ namespace FenroNor.PlantSync
             {
                 if (syncInfo.RemoveItemsNotInSource)
                 {
-                    if (!srcList.Contains(tgtName))
+                    if (!srcList.Contains(tgtName, StringComparer.OrdinalIgnoreCase))
                     {
                         pathItem.AddField(
                             PlantToolsResources.PlantReporterFileSettingsText,
@@ -163,7 +163,7 @@ namespace FenroNor.PlantSync
                 }
                 if (syncInfo.OverwriteExistingItems)
                 {
-                    if (srcList.Contains(tgtName))
+                    if (srcList.Contains(tgtName, StringComparer.OrdinalIgnoreCase))
                     {
                         // Both values are the same relative path, so the copy overwrites the
                         // target file at the location that matches the source.
