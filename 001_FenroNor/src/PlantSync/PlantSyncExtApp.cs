@@ -216,7 +216,7 @@ namespace FenroNor.PlantSync
 		private static void AssemblyLoadEventHandler(Object sender, AssemblyLoadEventArgs args)
 		{
 			// Keyed by full name, so reloading the same identity overwrites the earlier code base.
-			_loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.CodeBase;
+			_loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? null : args.LoadedAssembly.CodeBase;
 		}
 
 		public void Terminate()
