@@ -34,13 +34,14 @@ namespace FenroNor.PlantSync
                 // instead of letting the constructor fail.
                 this.m_tgtProject = new SyncPlantProject(tgtProjectPath);
                 // A target at any version other than the supported one is treated as unusable. The
-                // error is recorded and the project reference is dropped, so IsErrorState becomes
+                // error is recorded and the project is closed and dropped, so IsErrorState becomes
                 // true.
                 if (this.m_tgtProject.Version != SyncPlantProject.CurrentSupportedProjectVersion)
                 {
                     this.m_error = new PlantSyncException(PlantToolsResources.SyncEx_InvalidProjectVersion);
                     // Nulling the project here makes the finally block skip category creation. An
                     // error-state synchronizer therefore always has an empty category collection.
+                    this.m_tgtProject.Close();
                     this.m_tgtProject = null;
                 }
             }
