@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
@@ -113,8 +114,8 @@ namespace FenroNor.PlantSync
             string sourcePath = m_prjSyncer.GetSourceProjectPath();
             string targetPath = m_prjSyncer.GetTargetProjectPath();
 
-            // Both lists hold bare file names compared with List.Contains, which is
-            // case-sensitive, so "a.sdc" and "A.sdc" count as different files.
+            // Both lists hold bare file names compared ignoring case, so "a.sdc" and "A.sdc"
+            // count as the same file.
             List<string> sourceSDCRelativePaths = GetFileList(sourcePath);
             List<string> targetSDCRelativePaths = GetFileList(targetPath);
 
@@ -125,7 +126,7 @@ namespace FenroNor.PlantSync
             {
                 foreach (string fileName in sourceSDCRelativePaths)
                 {
-                    if (!targetSDCRelativePaths.Contains(fileName))
+                    if (!targetSDCRelativePaths.Contains(fileName, StringComparer.OrdinalIgnoreCase))
                     {
                         item.AddField(PlantToolsResources.SpecDrivenFileSettingsText, "", fileName, SyncStatus.New);
                     }
@@ -136,14 +137,14 @@ namespace FenroNor.PlantSync
             // field.
             foreach (string fileName in targetSDCRelativePaths)
             {
-                if (info.RemoveItemsNotInSource && !sourceSDCRelativePaths.Contains(fileName))
+                if (info.RemoveItemsNotInSource && !sourceSDCRelativePaths.Contains(fileName, StringComparer.OrdinalIgnoreCase))
                 {
                     item.AddField(PlantToolsResources.SpecDrivenFileSettingsText, fileName, "", SyncStatus.Deleted);
                 }
 
                 // Files present in both are marked Modified by name alone, without comparing
                 // contents.
-                if (info.OverwriteExistingItems && sourceSDCRelativePaths.Contains(fileName))
+                if (info.OverwriteExistingItems && sourceSDCRelativePaths.Contains(fileName, StringComparer.OrdinalIgnoreCase))
                 {
                     item.AddField(PlantToolsResources.SpecDrivenFileSettingsText, fileName, fileName, SyncStatus.Modified);
                 }
@@ -237,7 +238,7 @@ namespace FenroNor.PlantSync
 
         /// <summary>
         /// Returns file names only, not paths. A missing folder gives an empty list. Errors are
-        /// logged, and whatever was collected is returned.
+        /// logged and rethrown.
         /// </summary>
         static List<string> GetFileList(string projectPath)
         {
@@ -258,6 +259,7 @@ namespace FenroNor.PlantSync
             catch (Exception ex)
             {
                 Log.Error("[GetFileList] - Exception caught", ex);
+                throw;
             }
 
             return result;
