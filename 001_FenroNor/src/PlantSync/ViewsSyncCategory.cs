@@ -5,7 +5,6 @@ using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolLogger;
 
 using Autodesk.ProcessPower.ProjectManager;
-using System.Collections.Specialized;
 using FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantSync
@@ -89,7 +88,7 @@ namespace FenroNor.PlantSync
             // Holds the names already given a modified or deleted field, so the check below adds
             // an unchanged field only for the rest. Two target views with the same name would make
             // Add throw on the second.
-            StringDictionary names = new StringDictionary();
+            Dictionary<string, string> names = new Dictionary<string, string>();
             foreach (ProjectDataView viewTgt in views_tgt)
             {
                 // A cancel request aborts the whole presync by throwing, between views.
