@@ -41,9 +41,9 @@ namespace FenroNor.PlantSyncCommon
             // anything it sets.
             Localize();
             m_mainGroupBox.Text = groupBoxText;
-            m_addChkBox.Text = addOptionText;
-            m_removeChkBox.Text = removeOptionText;
-            m_overwriteChkBox.Text = overwriteOptionText;
+            if (addOptionText != null) m_addChkBox.Text = addOptionText;
+            if (removeOptionText != null) m_removeChkBox.Text = removeOptionText;
+            if (overwriteOptionText != null) m_overwriteChkBox.Text = overwriteOptionText;
             // Hiding the overwrite box does not stop SetSyncInfo from enabling and checking it.
             m_overwriteChkBox.Visible = !hideOverwriteOption;
         }
