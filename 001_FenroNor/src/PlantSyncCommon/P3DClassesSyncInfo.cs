@@ -299,10 +299,11 @@ namespace FenroNor.PlantSyncCommon
                         isChanged = true;
                     }
 
-                    // Only OverwriteExistingItems is copied for properties here; the add and
-                    // remove flags stay as they were.
+                    // The add, remove and overwrite flags are all copied for properties here.
                     if (Properties != clsInfo.Properties)
                     {
+                        Properties.AddMissingItems = clsInfo.Properties.AddMissingItems;
+                        Properties.RemoveItemsNotInSource = clsInfo.Properties.RemoveItemsNotInSource;
                         Properties.OverwriteExistingItems = clsInfo.Properties.OverwriteExistingItems;
                         isChanged = true;
                     }
