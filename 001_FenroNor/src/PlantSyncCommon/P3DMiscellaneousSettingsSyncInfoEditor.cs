@@ -122,6 +122,10 @@ namespace FenroNor.PlantSyncCommon
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
