@@ -100,7 +100,7 @@ namespace FenroNor.PlantSyncCommon
         #region Public methods
 
         /// <summary>
-        /// Returns null instead of a result when an earlier presync failed, so callers must check
+        /// Returns null instead of a result when presync failed, so callers must check
         /// for null.
         /// </summary>
         public CategorySyncResult Synchronize()
@@ -112,6 +112,8 @@ namespace FenroNor.PlantSyncCommon
             // Execute Presync method
             if (!PresyncDone)
                 Presync();
+            if (IsException)
+                return null;
 
             syncResult.ResultType = SyncResultType.Success;
 
