@@ -313,6 +313,10 @@ namespace FenroNor.PlantSyncCommon
                 // InvalidOperationException.
                 throw new PlantSyncException(string.Format(PlantToolsResources.Msg_InvalidConfigFile, fileName), invalidEx);
             }
+            catch (XmlException xmlEx)
+            {
+                throw new PlantSyncException(string.Format(PlantToolsResources.Msg_InvalidConfigFile, fileName), xmlEx);
+            }
             catch (FileNotFoundException notFoundEx)
             {
                 // FileNotFoundException and PathTooLongException derive from IOException, so their
