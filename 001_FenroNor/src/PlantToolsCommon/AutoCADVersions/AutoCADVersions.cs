@@ -200,6 +200,7 @@ namespace FenroNor.PlantToolsCommon.AutoCADVersions
                     string plantLocation = null, plantKey = null;
                     Dictionary<string, string> plantLanguageLocation = null;
                     string plantContentFolder = null;
+                    bool definitionsAdded = false;
 
                     // Keys are the product codes taken from "ACAD-..." subkeys. A code ending in
                     // "17" supplies the AutoCAD and plant locations, the plant languages and the
@@ -222,9 +223,10 @@ namespace FenroNor.PlantToolsCommon.AutoCADVersions
 
                         // Definitions are only built once both an "17" and an "01" subkey have
                         // supplied their values.
-                        if (!string.IsNullOrEmpty(acadLocation) && acadLanguageLocation != null &&
+                        if (!definitionsAdded && !string.IsNullOrEmpty(acadLocation) && acadLanguageLocation != null &&
                             !string.IsNullOrEmpty(plantLocation) && plantLanguageLocation != null)
                         {
+                            definitionsAdded = true;
                             //add acad module for each plant language
                             foreach (var plantLanguage in plantLanguageLocation)
                             {
