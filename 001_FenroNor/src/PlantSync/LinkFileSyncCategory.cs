@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolLogger;
 using Autodesk.ProcessPower.ProjectManager;
@@ -161,9 +162,8 @@ namespace FenroNor.PlantSync
             {
                 foreach (var reportPath in srcReportFiles)
                 {
-                    // Relative paths are matched with List.Contains, so the comparison is exact
-                    // and case-sensitive.
-                    if (!tgtReportFiles.Contains(reportPath))
+                    // Relative paths are matched ignoring case.
+                    if (!tgtReportFiles.Contains(reportPath, StringComparer.OrdinalIgnoreCase))
                     {
                         item.AddField(PlantToolsResources.LinkFileSettingsText, String.Empty, reportPath, SyncStatus.New);
                     }
@@ -176,14 +176,14 @@ namespace FenroNor.PlantSync
             {
                 if (info.RemoveItemsNotInSource)
                 {
-                    if (!srcReportFiles.Contains(reportPath))
+                    if (!srcReportFiles.Contains(reportPath, StringComparer.OrdinalIgnoreCase))
                     {
                         item.AddField(PlantToolsResources.LinkFileSettingsText, reportPath, String.Empty, SyncStatus.Deleted);
                     }
                 }
                 if (info.OverwriteExistingItems)
                 {
-                    if (srcReportFiles.Contains(reportPath))
+                    if (srcReportFiles.Contains(reportPath, StringComparer.OrdinalIgnoreCase))
                     {
                         item.AddField(PlantToolsResources.LinkFileSettingsText, reportPath, reportPath, SyncStatus.Modified);
                     }
