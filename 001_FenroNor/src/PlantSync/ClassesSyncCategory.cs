@@ -2506,7 +2506,7 @@ namespace FenroNor.PlantSync
                             foreach (PnPSymbolPicklistItem item in srcPicklist)
                             {
                                 if (!tgtPicklist.Contains(item.Value))
-                                    tgtPicklist.Add(item.Value, item.Description);
+                                    tgtPicklist.Add(item.Value, item.SymbolName);
                             }
                         }
                         else
