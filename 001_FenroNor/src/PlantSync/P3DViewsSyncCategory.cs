@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
@@ -54,7 +53,7 @@ namespace FenroNor.PlantSync
 
             // Records names that already have a Modified or Deleted field. Any target view not
             // recorded here gets a NotModified field, so every target view appears exactly once.
-            StringDictionary names = new StringDictionary();
+            Dictionary<string, string> names = new Dictionary<string, string>();
 
             // Target project views
             foreach (ProjectDataView newView in tgtViews)
