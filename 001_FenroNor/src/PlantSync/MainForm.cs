@@ -47,6 +47,7 @@ namespace FenroNor.PlantSync
             // same handler.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             Manager.Instance.LicenseManager.ProductStatusChanged -= OnProductStatusChanged;
             Manager.Instance.LicenseManager.ProductStatusChanged += OnProductStatusChanged;
             _settingsToolStripMenuItem.Image = PlantToolsResources.Project_Setup;

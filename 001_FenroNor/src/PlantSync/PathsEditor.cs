@@ -41,6 +41,7 @@ namespace FenroNor.PlantSync
         {
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged; // Just to make sure we do only subscribe once.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             InitializeComponent();
             // Localize sets Text on the controls that InitializeComponent creates, so it must run
             // after it. The static event subscription above keeps a reference to this control.

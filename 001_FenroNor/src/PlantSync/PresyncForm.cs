@@ -50,6 +50,7 @@ namespace FenroNor.PlantSync
 			// Removing the handler before adding it keeps this form subscribed at most once.
 			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+			Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
 			// Designer method call
 			this.InitializeComponent();

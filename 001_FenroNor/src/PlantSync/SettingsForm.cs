@@ -39,6 +39,7 @@ namespace FenroNor.PlantSync {
             // instance is enough.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new System.EventHandler<LanguageCultureEventArgs>(OnCurrentLanguageChanged);
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += new System.EventHandler<LanguageCultureEventArgs>(OnCurrentLanguageChanged);
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // DevExpress Mechanism
             InitializeComponent();

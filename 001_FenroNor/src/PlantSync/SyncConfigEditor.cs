@@ -178,6 +178,7 @@ namespace FenroNor.PlantSync
             //This will make sure that we display the Language Culture immediately
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // The designer controls must exist before anything below touches them. Localize sets
             // texts on m_backupChkBox and the others, and InitEditors adds pages to

@@ -19,6 +19,7 @@ namespace FenroNor.PlantSyncCommon
             // once to the static language event.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // Localize writes to controls created by InitializeComponent, so it must run after it.
             InitializeComponent();

@@ -36,6 +36,7 @@ namespace FenroNor.PlantSyncCommon
             // Localize runs once per language change.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             // Must follow InitializeComponent, because the controls do not exist before it. The

@@ -28,6 +28,7 @@ namespace FenroNor.PlantSyncCommon
             // until it is removed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new EventHandler<PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += new EventHandler<PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             // Localize must come after InitializeComponent, because it writes to controls that are
             // created there. It also replaces the designer's fixed English texts.
             InitializeComponent();
