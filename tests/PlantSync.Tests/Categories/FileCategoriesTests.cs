@@ -43,6 +43,26 @@ namespace PlantSync.Tests.Categories
 			}
 		}
 
+		[Theory]
+		[MemberData(nameof(Categories))]
+		public void ATargetFileNamedInAnotherCaseIsOverwrittenNotDeleted(string category, string folder, string extension)
+		{
+			var projects = new TestProjects();
+			string target = Path.Combine(projects.TargetFolder, folder, "lines" + extension);
+			File.Move(Path.Combine(projects.TargetFolder, folder, "Lines" + extension), target);
+			ProjectSynchronizer synchronizer = projects.Presync(c =>
+			{
+				c.Backup = false;
+				Set(c, category, true, true, true);
+			});
+
+			Assert.Equal(new[] { "Modified lines" }, synchronizer.SyncCategories.Single().SyncItems.Single().Fields
+				.Where(f => f.ActualValue.EndsWith("ines" + extension) || f.NewValue.EndsWith("ines" + extension))
+				.Select(f => f.Status + " " + Path.GetFileNameWithoutExtension(f.ActualValue)));
+			Assert.Equal(SyncResultType.Success, synchronizer.Synchronize(null, false).CategoriesResults.Single().ResultType);
+			Assert.Equal(File.ReadAllText(Path.Combine(projects.SourceFolder, folder, "Lines" + extension)), File.ReadAllText(target));
+		}
+
 		[Fact]
 		public void BackupHoldsTheFoldersLeavesMarkedFoldersOutAndRestoresThem()
 		{
