@@ -76,6 +76,16 @@ namespace PlantSync.Tests
 		}
 
 		[Fact]
+		public void ViewsWhoseNamesDifferOnlyInCaseAreBothListed()
+		{
+			string file = Path.Combine(_projects.TargetFolder, "Piping.xml");
+			File.WriteAllText(file, File.ReadAllText(file).Replace("<View name=\"Old View\">", "<View name=\"pipes\">"));
+			ProjectSynchronizer synchronizer = Presync(c => c.P3DViews.SynchronizeAll());
+
+			Assert.Equal(new[] { "Pipes:Modified", "pipes:Deleted", "Valves:New" }, Fields(Root(synchronizer)));
+		}
+
+		[Fact]
 		public void SelectionListsTakeTheSourceEntries()
 		{
 			ProjectSynchronizer synchronizer = Presync(c => c.P3DSelectionLists.SynchronizeAll());

@@ -70,6 +70,16 @@ namespace PlantSync.Tests.Categories
 		}
 
 		[Fact]
+		public void ViewsWhoseNamesDifferOnlyInCaseAreBothListed()
+		{
+			string file = Path.Combine(m_projects.TargetFolder, "PnId.xml");
+			File.WriteAllText(file, File.ReadAllText(file).Replace("<View name=\"Lines\">", "<View name=\"pumps\">"));
+			ProjectSynchronizer synchronizer = Presync(c => c.Views.SynchronizeAll());
+
+			Assert.Equal(new[] { "Modified Pumps", "Deleted pumps", "New Valves" }, Fields<ViewsSyncCategory>(synchronizer));
+		}
+
+		[Fact]
 		public void VirtualFoldersAreCreatedOnDiskUpdatedAndRemoved()
 		{
 			ProjectSynchronizer synchronizer = Presync(c => c.VirtualFolders.SynchronizeAll());
