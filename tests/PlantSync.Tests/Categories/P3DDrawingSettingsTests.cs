@@ -131,6 +131,10 @@ namespace PlantSync.Tests
 			Synchronize(synchronizer);
 			AssertSameFile("PIDTo3dClassMapping.xml");
 			Assert.False(Presync(c => c.P3DPnIDObjectMapping.Synchronize = true).HasChanges);
+
+			// A source without a mapping file has nothing to copy.
+			File.Delete(Path.Combine(_projects.SourceFolder, "PIDTo3dClassMapping.xml"));
+			Assert.False(Presync(c => c.P3DPnIDObjectMapping.Synchronize = true).SyncCategories.Single().IsException);
 		}
 
 		[Fact]

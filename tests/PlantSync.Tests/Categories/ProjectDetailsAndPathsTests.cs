@@ -104,6 +104,11 @@ namespace PlantSync.Tests.Categories
 			Synchronize(synchronizer);
 			Assert.Equal(sourceFolder, Reload().RelatedFilesDirectory);
 			Assert.True(Directory.Exists(sourceFolder));
+
+			// A source without a related files folder leaves the target's as it is.
+			File.WriteAllText(m_projects.Source, File.ReadAllText(m_projects.Source).Replace("<Directory name=\"Related Files\" path=\"Related Files\" />", ""));
+			synchronizer = m_projects.Presync(c => c.GenPathsAndFileLocations.RelatedFilesPath = true);
+			Assert.Equal(SyncStatus.NotModified, Category<GenPathsFileLocSyncCategory>(synchronizer).SyncItems.Single().Fields.Single().Status);
 		}
 
 		[Fact]
