@@ -76,6 +76,16 @@ namespace PlantSync.Tests
 		}
 
 		[Fact]
+		public void ViewsWhoseNamesDifferOnlyInCaseAreBothListed()
+		{
+			string file = Path.Combine(_projects.TargetFolder, "Piping.xml");
+			File.WriteAllText(file, File.ReadAllText(file).Replace("<View name=\"Old View\">", "<View name=\"pipes\">"));
+			ProjectSynchronizer synchronizer = Presync(c => c.P3DViews.SynchronizeAll());
+
+			Assert.Equal(new[] { "Pipes:Modified", "pipes:Deleted", "Valves:New" }, Fields(Root(synchronizer)));
+		}
+
+		[Fact]
 		public void SelectionListsTakeTheSourceEntries()
 		{
 			ProjectSynchronizer synchronizer = Presync(c => c.P3DSelectionLists.SynchronizeAll());
@@ -121,6 +131,10 @@ namespace PlantSync.Tests
 			Synchronize(synchronizer);
 			AssertSameFile("PIDTo3dClassMapping.xml");
 			Assert.False(Presync(c => c.P3DPnIDObjectMapping.Synchronize = true).HasChanges);
+
+			// A source without a mapping file has nothing to copy.
+			File.Delete(Path.Combine(_projects.SourceFolder, "PIDTo3dClassMapping.xml"));
+			Assert.False(Presync(c => c.P3DPnIDObjectMapping.Synchronize = true).SyncCategories.Single().IsException);
 		}
 
 		[Fact]
