@@ -45,6 +45,7 @@ namespace FenroNor.PlantSyncCommon
             // relabel per change.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             // This runs after InitializeComponent because it needs the controls to exist. It
@@ -249,10 +250,6 @@ namespace FenroNor.PlantSyncCommon
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
-            {
-                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -32,6 +32,7 @@ namespace FenroNor.PlantSyncCommon
             // handler on it.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
 
@@ -122,10 +123,6 @@ namespace FenroNor.PlantSyncCommon
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
-            {
-                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            }
             if (disposing && components != null)
             {
                 components.Dispose();
