@@ -92,9 +92,10 @@ namespace FenroNor.PlantSync
 				string username = null;
 				string password = null;
 				plantProject = PlantProject.LoadProject(filePath, false);
-				// The Piping check reuses the same username and password variables, so the
-				// credentials passed to the final LoadProject are the ones from the last part that
-				// asked for them.
+				string pipingUsername = null;
+				string pipingPassword = null;
+				// The credentials passed to the final LoadProject are the ones from the last part
+				// that asked for them.
 				if (plantProject.ProjectParts.Contains("PnId") && FenroNor.BelvoVia.Project.PlantProject_.DatabaseNeedsCredentials(plantProject.ProjectParts["PnId"].DataCacheFile, out username, out password))
 				{
 					if (!new SignIn().Do(plantProject.Name, ref username, ref password))
@@ -103,8 +104,10 @@ namespace FenroNor.PlantSync
 						throw new UserCancelException();
 					}
 				}
-				if (plantProject.ProjectParts.Contains("Piping") && FenroNor.BelvoVia.Project.PlantProject_.DatabaseNeedsCredentials(plantProject.ProjectParts["Piping"].DataCacheFile, out username, out password))
+				if (plantProject.ProjectParts.Contains("Piping") && FenroNor.BelvoVia.Project.PlantProject_.DatabaseNeedsCredentials(plantProject.ProjectParts["Piping"].DataCacheFile, out pipingUsername, out pipingPassword))
 				{
+					username = pipingUsername;
+					password = pipingPassword;
 					if (!new SignIn().Do(plantProject.Name, ref username, ref password))
 					{
 						plantProject.Close();
@@ -119,10 +122,9 @@ namespace FenroNor.PlantSync
 				exception = e;
 			}
 
-			// Any failure leaves plantProject null or partly loaded. Only a null project turns
-			// into the load-failed exception here; the original error goes along as the inner
-			// exception.
-			if (plantProject == null)
+			// Any failure turns into the load-failed exception here; the original error goes along
+			// as the inner exception.
+			if (plantProject == null || exception != null)
 			{
 				throw new PlantSyncException(PlantToolResources.Resources.PlantToolsResources.Msg_ProjectFailedToLoad, exception);
 			}
@@ -618,9 +620,8 @@ namespace FenroNor.PlantSync
 
 					symbolStyleDwg.SaveAs(m_pnIdProjectPart.SymbolAndStyleCacheFile, false, Autodesk.AutoCAD.DatabaseServices.DwgVersion.Current, symbolStyleDwg.SecurityParameters);
 					symbolStyleDwg.Dispose();
-					// This only clears the local variable. m_symbolAndStyleDwg still refers to the
-					// disposed database.
-					symbolStyleDwg = null;
+					// The next use of SymbolStyleDb loads the saved file again.
+					m_symbolAndStyleDwg = null;
 				}
 				catch (Exception exc)
 				{
@@ -1463,9 +1464,9 @@ namespace FenroNor.PlantSync
 			}
 
 			cb.InitialCatalog = initialCatalog;
-			// With SQL authentication, credentials stored in the link are left off the builder.
+			// With SQL authentication, the credentials stored in the link are set on the builder.
 			// Only when either one is missing is the user asked to sign in, and the entered values
-			// are set on the builder. If the prompt yields nothing, the part is skipped.
+			// are set instead. If the prompt yields nothing, the part is skipped.
 			cb.IntegratedSecurity = (bool)link.GetParameter("Integrated Security");
 			if (!cb.IntegratedSecurity)
 			{
@@ -1490,10 +1491,10 @@ namespace FenroNor.PlantSync
 					{
 						return null;
 					}
-
-					cb.UserID = userID;
-					cb.Password = password;
 				}
+
+				cb.UserID = userID;
+				cb.Password = password;
 			}
 
 			return cb;
